@@ -1,0 +1,27 @@
+using PGNucleo;
+using BD;
+using PAComun;
+using PAComun.Clases.Areas.PGAreaConsulta;
+using PAComun.Areas.PGAreaConsulta;
+using PGNucleo.Clases.AccreditedValueHolders;
+using PAComun.Clases.Areas.PGEntidad;
+using PAComun.Areas.PGEntidad;
+using PGNucleo.Clases.Areas.PGBuscador;
+
+namespace Modulo_GestionRecursos
+{
+    /// <summary>
+    /// Acción para visualizar los históricos de asignaciones de un recurso, desde su ficha, en contrata
+    /// </summary>
+    public class Accion_HistoricoAsignacionesVehiculoContrata : Accion_HistoricoAsignacionesVehiculo
+    {
+        #region Propiedades
+
+        public override int IDApartado
+        {
+            get { return (int)TiposApartado.Vehiculo_Contrata_Listado; }
+        }
+
+        #endregion
+    }
+}
