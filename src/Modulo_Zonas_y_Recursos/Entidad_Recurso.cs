@@ -29,6 +29,16 @@ namespace Modulo_GestionRecursos
             }
         }
 
+        /// <summary>
+        /// Indica que el recurso se edita desde el árbol de zonas, que valida la configuración con sus propios recursos
+        /// </summary>
+        public bool AbiertoDesdeArbolDeZonas { get; set; }
+
+        /// <summary>
+        /// Recursos configurados en el árbol de zonas desde el que se abre el recurso
+        /// </summary>
+        public List<ValidacionRecurso.RecursoConfiguracion> ListaConfiguracionRecursos { get; set; }
+
         // Listas
 
         public List<REC_TipoRecurso> ListaTipoRecurso

@@ -4,11 +4,11 @@ using System.Windows.Forms;
 using BD;
 using PGNucleo;
 using PGNucleo.Controles;
-using PGNucleo.GestorClase;
+using static PGNucleo.GestorClase;
 using PAComun;
 using System.Linq;
 using PAComun.ConfiguracionRecursosXML;
-using PGNucleo.GestorClase;
+using static PGNucleo.GestorClase;
 using Modulo_GestionRecursos.Properties;
 using PAComun.Clases;
 

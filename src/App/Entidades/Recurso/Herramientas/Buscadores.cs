@@ -243,7 +243,7 @@ namespace Modulo_GestionRecursos
             return buscador;
         }
 
-        public static PGConfigBuscador DarBuscadorAsignacionesPersona(Recurso recurso, int? idPersona, string nombrePersona, int? idVehiculo, string matricula)
+        public static PGConfigBuscador DarBuscadorAsignacionesPersona(Recurso recurso = null, int? idPersona = null, string nombrePersona = null, int? idVehiculo = null, string matriculaVehiculo = null)
         {
             string sql = @"
 SELECT a.ID, a.Fecha, a.IDPersona, a.IDRecurso, a.IDVehiculo, a.Observaciones,  
@@ -310,8 +310,8 @@ WHERE 1 = 1 ";
             {
                 buscador.VistaSQL += string.Format("AND a.IDVehiculo = {0} ", idVehiculo.Value);
 
-                buscador.Titulo = string.Format(Resources.Entidad_Recurso_HistoricoDeAsignacionesDeRecursosAlVehiculoCon_Etc, matricula);
-                buscador.Descripcion = string.Format(Resources.Entidad_Recurso_MuestraUnInformeConTodasLasAsignacionesDeRecur_Etc, matricula);
+                buscador.Titulo = string.Format(Resources.Entidad_Recurso_HistoricoDeAsignacionesDeRecursosAlVehiculoCon_Etc, matriculaVehiculo);
+                buscador.Descripcion = string.Format(Resources.Entidad_Recurso_MuestraUnInformeConTodasLasAsignacionesDeRecur_Etc, matriculaVehiculo);
             }
 
             if (idPersona == null && recurso == null && idVehiculo == null)

@@ -35,10 +35,10 @@ namespace Modulo_GestionRecursos
                 switch (PGNucleo.PGConfiguracionNucleo.DeBD().ConjuntoRecursosAUtilizar)
                 {
                     case PGNucleo.PGConfiguracionNucleo.ConjuntoRecursos.Antiguo:
-                        s = "SELECT I.Icono32 as Imagen, T.* FROM REC_TipoRecurso T LEFT JOIN PAC_Imagen I ON I.ID = T.IDImagen WHERE T.VersionTipoRecurso != " + PAComun.Clases.Recursos.VERSION_TIPO_RECURSO_IP_ANTIGUO;
+                        s = "SELECT I.Icono32 as Imagen, T.* FROM REC_TipoRecurso T LEFT JOIN PAC_Imagen I ON I.ID = T.IDImagen WHERE T.VersionTipoRecurso != " + PAComun.Clases.Recursos.ConstantesRecursos.VERSION_TIPO_RECURSO_IP_ANTIGUO;
                         break;
                     case PGNucleo.PGConfiguracionNucleo.ConjuntoRecursos.Nuevo:
-                        s = "SELECT I.Icono32 as Imagen, T.* FROM REC_TipoRecurso T LEFT JOIN PAC_Imagen I ON I.ID = T.IDImagen WHERE T.VersionTipoRecurso IS NULL OR T.VersionTipoRecurso != " + PAComun.Clases.Recursos.VERSION_TIPO_RECURSO_IP_NUEVO;
+                        s = "SELECT I.Icono32 as Imagen, T.* FROM REC_TipoRecurso T LEFT JOIN PAC_Imagen I ON I.ID = T.IDImagen WHERE T.VersionTipoRecurso IS NULL OR T.VersionTipoRecurso != " + PAComun.Clases.Recursos.ConstantesRecursos.VERSION_TIPO_RECURSO_IP_NUEVO;
                         break;
                     default:
                         s = "SELECT I.Icono32 as Imagen, T.* FROM REC_TipoRecurso T LEFT JOIN PAC_Imagen I ON I.ID = T.IDImagen";

@@ -65,7 +65,7 @@ namespace Modulo_GestionRecursos
                     return;
                 }
 
-                PGBuscador.PGConfigBuscador cfgBusq = BuscadoresRecursos.DarBuscadorAsignacionesPersona(null, persona.ID, persona.NombreCompleto);
+                PGConfigBuscador cfgBusq = BuscadoresRecursos.DarBuscadorAsignacionesPersona(null, persona.ID, persona.NombreCompleto);
 
                 PGVisorInformes v = new PGVisorInformes()
                 {

@@ -58,7 +58,7 @@ namespace Modulo_GestionRecursos
             {
                 e.Cargar(idEntidad.Value);
 
-                PGBuscador.PGConfigBuscador cfg = BuscadoresRecursos.DarBuscadorIncidencias(
+                PGConfigBuscador cfg = BuscadoresRecursos.DarBuscadorIncidencias(
                     string.Format(Properties.Resources.ApartadoRecurso_BuscadorIncidenciasCursoRecurso, e.RecursoActual.REC_TipoRecurso.Nombre, e.RecursoActual.NSerie), Properties.Resources.ApartadoRecurso_BuscadorIncidenciasCursoRecurso_Desc,
                     true,
                     e.RecursoActual);

@@ -65,7 +65,7 @@ namespace Modulo_GestionRecursos
                     return;
                 }
 
-                PGBuscador.PGConfigBuscador cfgBusq = BuscadoresRecursos.DarBuscadorRecursosAsignadosAPersonas((int)idEntidad, persona.NombreCompleto);
+                PGConfigBuscador cfgBusq = BuscadoresRecursos.DarBuscadorRecursosAsignadosAPersonas((int)idEntidad, persona.NombreCompleto);
 
                 PGVisorInformes v = new PGVisorInformes()
                 {
