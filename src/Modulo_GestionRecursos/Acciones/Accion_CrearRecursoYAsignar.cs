@@ -3,9 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using PGNucleo;
 using PGNucleo.Clases.Areas.PGBuscador;
-using PGNucleo.Clases.Areas.PGConfigFicha;
 using BD;
-using PGNucleo.Clases.Areas.PGConfigInforme;
 using Modulo_GestionRecursos.Properties;
 
 namespace Modulo_GestionRecursos

@@ -442,6 +442,15 @@ namespace Modulo_GestionRecursos
             f.Dispose();
         }
 
+        /// <summary>
+        /// Muestra la configuración del tipo elegido: la del recurso si es de ese tipo, si no una nueva de la clase que nombra el tipo
+        /// </summary>
+        private void ActualizarConfiguracionRecurso(int idTipoRecurso)
+        {
+            REC_TipoRecurso tipo = Recurso.ListaTipoRecurso.First(x => x.ID == idTipoRecurso);
+            MostrarConfiguracionRecurso(Recurso.RecursoActual.IDTipoRecurso == idTipoRecurso ? Recurso.RecursoActual.LeerConfiguracion() : tipo.NuevaConfiguracion(), idTipoRecurso);
+        }
+
         private void MostrarConfiguracionRecurso(ConfiguracionRecursoXML objeto, int IDTipoRecurso)
         {
             PGLog.LogInfoDebug("iniciando creación de configuración");

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using PGNucleo.PGBusquedas;
 using BD;
 using PAComun;
 using PGNucleo;
 using System.Data.Linq;
-using Servicio_Dallavel.ExportacionImportacion;
 
 namespace Modulo_GestionRecursos
 {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Linq;
 using BD;
 using PAComun;
-using PAComun.Clases.Areas.PGP_Persona;
 using PAComun.Clases.Recursos;
 using PGNucleo;
 

@@ -1,11 +1,7 @@
 using System.Collections.Generic;
-using Modulo_GestionRecursos.Entidades.Recurso.Clases;
 using PGNucleo.Clases.Areas.PGBuscador;
 using BD;
 using System.Data;
-using RCR2003;
-using Modulo_GestionRecursos.Entidades.Recurso.Clases.TablasExtendidas;
-using PGNucleo.Clases.Areas.PGFuncionalidades;
 using Modulo_GestionRecursos.Properties;
 
 
@@ -14,13 +10,7 @@ using TipoRecurso = BD.REC_TipoRecurso;
 using TipoEstado = BD.REC_TipoEstadoRecurso;
 using HistoricoEstado = BD.REC_HistoricoEstadoRecurso;
 using HistoricoAsignacion = BD.REC_HistoricoAsignacionRecurso;
-using HistoricoInstalacion = BD.REC_HistoricoInstalacionRecurso;
-using HistoricoLlamada = BD.TLF_HistoricoLlamada;
-using Informacion;
-using Telefonia.Modulo.Entidades.Relleno.Llamada;
 using PAComun;
-using Telefonia.Logica;
-using Servicio_Tesa.Logica;
 
 namespace Modulo_GestionRecursos
 {

@@ -1,11 +1,7 @@
 using System.Linq;
 using BD;
 using PGNucleo;
-using PAComun.Clases.Areas.PGAreaConsulta;
-using PAComun.Areas.PGAreaConsulta;
-using PGNucleo.Clases.AccreditedValueHolders;
 using PAComun;
-using PAComun.Clases.Areas.PGEntidad;
 using PAComun.Clases.Recursos;
 using PGNucleo.Clases.Areas.PGBuscador;
 

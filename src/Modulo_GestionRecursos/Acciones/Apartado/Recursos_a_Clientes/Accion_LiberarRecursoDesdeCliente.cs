@@ -1,13 +1,8 @@
 using BD;
 using PGNucleo;
 using PAComun;
-using PAComun.Clases.Areas.PGEntidad;
-using PAComun.Areas.PGEntidad;
 using PAComun.Clases.Recursos;
 using PGNucleo.Clases.Areas.PGBuscador;
-using PAComun.Clases.Areas.PGAreaConsulta;
-using PAComun.Areas.PGAreaConsulta;
-using PGNucleo.Clases.AccreditedValueHolders;
 
 namespace Modulo_GestionRecursos
 {

@@ -3,15 +3,7 @@ using PGNucleo;
 using BD;
 using PAComun;
 using PAComun.Clases.Recursos;
-using PAComun.Clases.Areas.PGAreaConsulta;
-using PAComun.Areas.PGAreaConsulta;
-using PGNucleo.Clases.AccreditedValueHolders;
-using PAComun.Clases.Areas.PGEntidad;
-using PAComun.Areas.PGEntidad;
 using PGNucleo.Clases.Areas.PGBuscador;
-using PGNucleo.Clases.Areas.PGConfigInforme;
-using PAComun.Clases.Areas.PGArbolTareas;
-using PAComun.Areas.PGArbolTareas;
 
 namespace Modulo_GestionRecursos
 {

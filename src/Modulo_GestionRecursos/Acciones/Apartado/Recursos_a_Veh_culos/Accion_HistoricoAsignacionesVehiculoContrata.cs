@@ -1,11 +1,6 @@
 using PGNucleo;
 using BD;
 using PAComun;
-using PAComun.Clases.Areas.PGAreaConsulta;
-using PAComun.Areas.PGAreaConsulta;
-using PGNucleo.Clases.AccreditedValueHolders;
-using PAComun.Clases.Areas.PGEntidad;
-using PAComun.Areas.PGEntidad;
 using PGNucleo.Clases.Areas.PGBuscador;
 
 namespace Modulo_GestionRecursos

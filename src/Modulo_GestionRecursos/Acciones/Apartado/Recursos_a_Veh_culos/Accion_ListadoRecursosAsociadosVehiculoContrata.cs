@@ -1,13 +1,7 @@
 using PGNucleo;
 using BD;
 using PAComun;
-using PAComun.Clases.Areas.PGAreaConsulta;
-using PAComun.Areas.PGAreaConsulta;
-using PGNucleo.Clases.AccreditedValueHolders;
-using PAComun.Clases.Areas.PGEntidad;
-using PAComun.Areas.PGEntidad;
 using PGNucleo.Clases.Areas.PGBuscador;
-using PGNucleo.Clases.Areas.PGConfigInforme;
 
 namespace Modulo_GestionRecursos
 {
