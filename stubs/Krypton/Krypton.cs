@@ -113,8 +113,6 @@ namespace ComponentFactory.Krypton.Toolkit
     public class ButtonSpecHeaderGroup : Component
     {
         public string UniqueName { get; set; }
-        public string Text { get; set; }
-        public Image Image { get; set; }
     }
 
     public class ButtonSpecHeaderGroupCollection : List<ButtonSpecHeaderGroup> { }
@@ -122,11 +120,11 @@ namespace ComponentFactory.Krypton.Toolkit
     /// <summary>Grupo con cabecera (título e imagen) y un panel interior donde van los controles.</summary>
     public class KryptonHeaderGroup : Control, ISupportInitialize
     {
-        private readonly KryptonHeader _Cabecera = new KryptonHeader { Dock = DockStyle.Top, Height = 26 };
+        private readonly KryptonHeader _Cabecera = new KryptonHeader { Height = 26 };
 
         public KryptonHeaderGroup()
         {
-            Panel = new KryptonPanel { Dock = DockStyle.Fill, BorderStyle = BorderStyle.FixedSingle };
+            Panel = new KryptonPanel { BorderStyle = BorderStyle.FixedSingle };
             Controls.Add(Panel);
             Controls.Add(_Cabecera);
         }
@@ -139,6 +137,17 @@ namespace ComponentFactory.Krypton.Toolkit
         public AutoSizeMode AutoSizeMode { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
+
+        /// <summary>
+        /// Cabecera y panel siguen al tamaño en el acto (también con la colocación suspendida), para que los controles
+        /// anclados que el diseñador añade al panel guarden sus márgenes.
+        /// </summary>
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            _Cabecera.SetBounds(0, 0, Width, _Cabecera.Height);
+            Panel.SetBounds(0, _Cabecera.Height, Width, Math.Max(0, Height - _Cabecera.Height));
+        }
     }
 
     public class KryptonDataGridView : DataGridView
