@@ -97,7 +97,11 @@ namespace Cliente
                 if (string.IsNullOrEmpty(grupo.Key))
                     _Barra.Items.AddRange(elementos);
                 else
-                    _Barra.Items.Add(new ToolStripDropDownButton(grupo.Key, null, elementos) { Name = grupo.Key });
+                {
+                    ToolStripDropDownButton menu = new ToolStripDropDownButton(grupo.Key) { Name = grupo.Key };
+                    menu.DropDownItems.AddRange(elementos);
+                    _Barra.Items.Add(menu);
+                }
             }
             _Lista.CargarConfiguracion(apartado.Lista());
             _Lista.Buscar();

@@ -93,8 +93,10 @@ namespace PGNucleo
         #region Guardar, eliminar, nuevo
 
         /// <summary>
-        /// Lee los controles, los valida (ValidarControles), valida la entidad (Validar; su excepción se muestra con
-        /// PGMessageBox.Error), la guarda (GuardarBD) y llama a PostGuardar. false si algo lo impide.
+        /// Valida los controles (ValidarControles), los lee (LeerDatosDeControles), valida la entidad (Validar; su
+        /// excepción se muestra con PGMessageBox.Error), la guarda (GuardarBD) y llama a PostGuardar. false si algo lo
+        /// impide. Los controles se validan antes de leerlos: las fichas leen sin comprobar lo que validan (p.ej. el tipo
+        /// obligatorio de FEntidad_Recurso).
         /// </summary>
         public virtual bool Guardar()
         {
@@ -103,9 +105,9 @@ namespace PGNucleo
             LimpiarErrores();
             try
             {
-                Formulario.LeerDatosDeControles();
                 if (!Formulario.ValidarControles())
                     return false;
+                Formulario.LeerDatosDeControles();
                 Entidad.Validar();
                 Entidad.GuardarBD();
             }
