@@ -51,7 +51,7 @@ namespace Cliente
                 new Apartado { Nombre = "Contactos", ID = TiposApartado.NOM_TB_NOM_Contacto, Lista = () => Buscadores.DeContactos },
                 new Apartado { Nombre = "Contratas", ID = TiposApartado.CONTRATA_Contrata, Lista = () => Buscadores.DeEmpleadosContratas },
                 new Apartado { Nombre = "Vehículos", ID = TiposApartado.VEHICULO_Vehiculo_Listado, Lista = () => Buscadores.BuscadorVehiculos },
-                new Apartado { Nombre = "Vehículos de contratas", ID = TiposApartado.Vehiculo_Contrata_Listado, Lista = () => Buscadores.BuscadorVehiculos },
+                new Apartado { Nombre = "Vehículos de contratas", ID = TiposApartado.Vehiculo_Contrata_Listado, Lista = ListaVehiculosContratas },
                 new Apartado { Nombre = "Incidencias", ID = TiposApartado.REC_Apartado_Listado_Incidencias, Lista = ListaIncidencias },
             };
             List<int> modulos = apartados.Select(a => (int)a.ID / 1000 * 1000).ToList();
@@ -76,6 +76,14 @@ namespace Cliente
         {
             PGConfigBuscador lista = BuscadoresRecursos.DarBuscadorIncidencias("Incidencias", "Incidencias de los recursos, en curso y finalizadas", false, null);
             lista.CampoID = "IDRecurso";
+            return lista;
+        }
+
+        /// <summary>Vehículos de las contratas: los que tienen IDContrata.</summary>
+        private static PGConfigBuscador ListaVehiculosContratas()
+        {
+            PGConfigBuscadorSQL lista = (PGConfigBuscadorSQL)Buscadores.BuscadorVehiculos;
+            lista.VistaSQL += " WHERE v.IDContrata IS NOT NULL";
             return lista;
         }
 

@@ -32,8 +32,15 @@ namespace PGNucleo
         /// <summary>Módulos (IDModulo) que deben estar presentes para ofrecer la acción.</summary>
         public virtual List<int> ModulosRequeridos => new List<int>();
 
-        /// <summary>Contenedor del cliente que aloja la acción.</summary>
-        public PGIContenedorCliente ContenedorCliente { get; set; }
+        private static PGIContenedorCliente _ContenedorPrograma;
+        private PGIContenedorCliente _ContenedorCliente;
+
+        /// <summary>Contenedor del cliente que aloja la acción; el del programa si no se le ha dado (una acción creada por otra).</summary>
+        public PGIContenedorCliente ContenedorCliente
+        {
+            get => _ContenedorCliente ?? _ContenedorPrograma;
+            set => _ContenedorCliente = _ContenedorPrograma = value;
+        }
 
         /// <summary>Tamaño en que se pide el icono de la acción.</summary>
         public Size TamañoImagenPorDefecto { get; set; } = new Size(32, 32);

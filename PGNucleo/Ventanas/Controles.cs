@@ -27,13 +27,14 @@ namespace PGNucleo
         public PGControlPanelGestion()
         {
             _Barra.Items.Add(_Titulo);
-            _Nuevo = Boton("_BotonNuevo", "Nuevo", null);
-            _Editar = Boton("_BotonEditar", "Editar", () => BotonEditarPulsado?.Invoke(this));
-            _Eliminar = Boton("_BotonEliminar", "Eliminar", () => BotonEliminarPulsado?.Invoke(this));
-            _Subir = Boton("_BotonSubir", "Subir", null);
-            _Bajar = Boton("_BotonBajar", "Bajar", null);
-            _Extra1 = Boton("_BotonExtra1", "", () => BotonExtra1Pulsado?.Invoke(this));
+            // alineados a la derecha: el primero queda el último por la derecha
             _Extra2 = Boton("_BotonExtra2", "", null);
+            _Extra1 = Boton("_BotonExtra1", "", () => BotonExtra1Pulsado?.Invoke(this));
+            _Bajar = Boton("_BotonBajar", "Bajar", null);
+            _Subir = Boton("_BotonSubir", "Subir", null);
+            _Eliminar = Boton("_BotonEliminar", "Eliminar", () => BotonEliminarPulsado?.Invoke(this));
+            _Editar = Boton("_BotonEditar", "Editar", () => BotonEditarPulsado?.Invoke(this));
+            _Nuevo = Boton("_BotonNuevo", "Nuevo", null);
             Controls.Add(_Barra);
         }
 

@@ -120,8 +120,11 @@ namespace PGNucleo
                 object nuevo = Convertir(c.Valor, p.PropertyType);
                 if (nuevo == null && p.PropertyType.IsValueType && Nullable.GetUnderlyingType(p.PropertyType) == null)
                     continue;
-                if (!Iguales(actual, nuevo))
-                    p.SetValue(objeto, nuevo);
+                if (Iguales(actual, nuevo))
+                    continue;
+                try { p.SetValue(objeto, nuevo); }
+                // Clave ajena cuya relación ya está cargada: no cambia así, el formulario asigna la relación
+                catch (System.Reflection.TargetInvocationException e) when (e.InnerException is System.Data.Linq.ForeignKeyReferenceAlreadyHasValueException) { }
             }
         }
 

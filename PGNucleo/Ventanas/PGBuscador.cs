@@ -30,10 +30,34 @@ namespace PGNucleo
                 RowHeadersVisible = false, BackgroundColor = SystemColors.Window
             };
             Resultados.DataError += (s, e) => e.ThrowException = false;
+            Resultados.CellFormatting += FormatearImagen;
             Resultados.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) ElementoElegido?.Invoke(this, EventArgs.Empty); };
             Controls.Add(Resultados);
             Controls.Add(_Total);
             Controls.Add(_Campos);
+        }
+
+        private static readonly Image SinImagen = new Bitmap(1, 1);
+        private readonly Dictionary<byte[], Image> _Imagenes = new Dictionary<byte[], Image>();
+
+        /// <summary>Las columnas de imagen guardan bytes (o nada): se muestran como imagen (Mono no convierte DBNull).</summary>
+        private void FormatearImagen(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.ColumnIndex < 0 || !(Resultados.Columns[e.ColumnIndex] is DataGridViewImageColumn))
+                return;
+            if (e.Value is byte[] bytes && bytes.Length > 0)
+            {
+                if (!_Imagenes.TryGetValue(bytes, out Image imagen))
+                {
+                    try { imagen = Image.FromStream(new System.IO.MemoryStream(bytes)); }
+                    catch (ArgumentException) { imagen = SinImagen; }
+                    _Imagenes[bytes] = imagen;
+                }
+                e.Value = imagen;
+            }
+            else if (!(e.Value is Image))
+                e.Value = SinImagen;
+            e.FormattingApplied = true;
         }
 
         /// <summary>Doble clic en una fila.</summary>
@@ -155,6 +179,7 @@ namespace PGNucleo
             }
             Resultados.DataSource = null;
             Resultados.Columns.Clear();
+            _Imagenes.Clear();
             var campos = Configuracion.CamposResultado.Where(c => c != null && tabla.Columns.Contains(c.Campo)).ToList();
             Resultados.AutoGenerateColumns = campos.Count == 0;
             foreach (PGCampoResultado c in campos)

@@ -92,7 +92,7 @@ namespace Modulo_GestionRecursos
 						e.Cancel = true;
 					}
 				}
-				else if (_FechaMaxima != null)
+				if (_FechaMaxima != null)
 				{
 					DateTime fecha = (DateTime)((campo as GestorClase.CampoFecha).Valor);
 

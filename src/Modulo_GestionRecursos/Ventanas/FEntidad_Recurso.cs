@@ -216,7 +216,7 @@ namespace Modulo_GestionRecursos
                 }
                 else if (_GCConfiguracion["ZonaDestino"].Valor != null)
                 {
-                    if (object.Equals((_GCConfiguracion["ZonaOrigen"].Valor as ParCombo).Valor, (_GCConfiguracion["ZonaDestino"].Valor as ParCombo).Valor))
+                    if (object.Equals(_GCConfiguracion["ZonaOrigen"].Valor, _GCConfiguracion["ZonaDestino"].Valor))
                     {
                         _GCConfiguracion["ZonaOrigen"].Error = Properties.Resources.FEntidad_Recurso_LaZonaDeOrigenNoPuedeSerLaMismaQueLaZonaDeDest_Etc;
                         flag = false;
