@@ -181,7 +181,7 @@ namespace Pruebas
         [Fact]
         public void J17_AsignarYLiberarDesdeVehiculos()
         {
-            int vehiculo = NuevoVehiculo(), tag = NuevoRecurso(-31), tarjeta = NuevoRecurso(-2);
+            int vehiculo = NuevoVehiculo(true), tag = NuevoRecurso(-31), tarjeta = NuevoRecurso(-2);
             using (u = new Usuario())
             {
                 Ejecutar("Vehículos", vehiculo, "AsignarRecursoAVehiculoDesdeVehiculo", Viendo(tag), Aceptar);

@@ -159,8 +159,7 @@ namespace Pruebas
             }
             finally
             {
-                AlEstarInactivo(() => Pulsar("PGMessageBox", "_BotonNo"));   // cambios sin guardar: no guardarlos
-                v.Close();
+                v.Dispose();
             }
         }
 

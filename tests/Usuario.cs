@@ -146,12 +146,19 @@ namespace Pruebas
             }
         }
 
-        /// <summary>Crea un vehículo (de una contrata si se dice) y devuelve su id.</summary>
-        public static int NuevoVehiculo(int? idContrata = null)
+        /// <summary>Crea un vehículo (de una contrata nueva si se pide) y devuelve su id.</summary>
+        public static int NuevoVehiculo(bool deContrata = false)
         {
             using (var dc = new BDDataContext())
             {
-                var v = new VIS_Vehiculo { Matricula = Unico("M"), IDContrata = idContrata };
+                var v = new VIS_Vehiculo { Matricula = Unico("M") };
+                if (deContrata)
+                {
+                    var c = new CTT_Contrata { Nombre = Unico("C") };
+                    dc.CTT_Contratas.InsertOnSubmit(c);
+                    dc.SubmitChanges();
+                    v.IDContrata = c.ID;
+                }
                 dc.VIS_Vehiculos.InsertOnSubmit(v);
                 dc.SubmitChanges();
                 return v.ID;

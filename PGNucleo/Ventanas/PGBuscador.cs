@@ -157,9 +157,13 @@ namespace PGNucleo
         private static DateTimePicker Fecha(DateTime? valor) =>
             new DateTimePicker { Format = DateTimePickerFormat.Short, ShowCheckBox = true, Width = 120, Value = valor ?? DateTime.Today, Checked = valor != null };
 
-        /// <summary>Pasa los valores de los editores a los campos de búsqueda, busca y muestra el resultado.</summary>
+        /// <summary>
+        /// Pasa los valores de los editores a los campos de búsqueda, busca y muestra el resultado (con la fila que estaba
+        /// elegida, si sigue en él).
+        /// </summary>
         public void Buscar()
         {
+            int? elegido = IDsSeleccionados.Cast<int?>().FirstOrDefault();
             foreach (Action aplicar in _Aplicar)
                 aplicar();
             DataTable tabla;
@@ -196,6 +200,10 @@ namespace PGNucleo
             }
             Resultados.DataSource = tabla;
             Resultados.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
+            DataGridViewRow fila = Resultados.Rows.Cast<DataGridViewRow>().FirstOrDefault(f => elegido != null && ID(f) == elegido);
+            DataGridViewColumn visible = Resultados.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible);
+            if (fila != null && visible != null)
+                Resultados.CurrentCell = fila.Cells[visible.Index];
             _Total.Text = tabla.Rows.Count + " elementos";
         }
 
@@ -207,10 +215,16 @@ namespace PGNucleo
                 IEnumerable<DataGridViewRow> filas = Resultados.SelectedRows.Count > 0
                     ? Resultados.SelectedRows.Cast<DataGridViewRow>().OrderBy(f => f.Index)
                     : new[] { Resultados.CurrentRow }.Where(f => f != null);
-                string campoID = string.IsNullOrEmpty(Configuracion?.CampoID) ? "ID" : Configuracion.CampoID;
-                return filas.Select(f => (f.DataBoundItem as DataRowView)?.Row[campoID])
-                    .Where(v => v != null && !(v is DBNull)).Select(Convert.ToInt32).ToList();
+                return filas.Select(ID).Where(id => id != null).Select(id => id.Value).ToList();
             }
+        }
+
+        /// <summary>Identificador (columna CampoID, o "ID") de la fila.</summary>
+        private int? ID(DataGridViewRow fila)
+        {
+            string campoID = string.IsNullOrEmpty(Configuracion?.CampoID) ? "ID" : Configuracion.CampoID;
+            object valor = (fila.DataBoundItem as DataRowView)?.Row[campoID];
+            return valor == null || valor is DBNull ? (int?)null : Convert.ToInt32(valor);
         }
 
         /// <summary>Buscador modal ("PGBuscador") para elegir un elemento: su id, o null si se cancela.</summary>
