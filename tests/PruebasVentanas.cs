@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using PGNucleo;
 using PGNucleo.Clases.Areas.PGBuscador;
 using Xunit;
+using static Pruebas.Usuario;
 
 namespace Pruebas
 {
@@ -66,35 +67,6 @@ namespace Pruebas
             public override void PostGuardar() => PostGuardados++;
         }
 
-        /// <summary>En cada Application.Idle prueba el paso actual; pasa al siguiente cuando devuelve true.</summary>
-        private static void AlEstarInactivo(params Func<bool>[] pasos)
-        {
-            var cola = new Queue<Func<bool>>(pasos);
-            EventHandler h = null;
-            h = (s, e) =>
-            {
-                if (cola.Count > 0 && cola.Peek()())
-                    cola.Dequeue();
-                if (cola.Count == 0)
-                    Application.Idle -= h;
-            };
-            Application.Idle += h;
-        }
-
-        private static Form Abierto(string nombre) => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Name == nombre && f.Visible);
-
-        private static T Buscar<T>(Control raiz, string nombre) where T : Control => (T)raiz.Controls.Find(nombre, true).Single();
-
-        /// <summary>Pulsa el botón del formulario abierto con ese nombre (false si aún no está abierto).</summary>
-        private static bool Pulsar(string formulario, string boton)
-        {
-            Form f = Abierto(formulario);
-            if (f == null)
-                return false;
-            Buscar<Button>(f, boton).PerformClick();
-            return true;
-        }
-
         [Fact]
         public void GestorClaseEnlazaLasPropiedadesYExigeLosObligatorios()
         {
@@ -151,7 +123,7 @@ namespace Pruebas
                 {
                     Form m = Abierto("PGMessageBox");
                     aviso = m == null ? null : Buscar<Label>(m, "_Texto").Text;
-                    return Pulsar("PGMessageBox", "_BotonAceptar");
+                    return Pulsar("PGMessageBox", "_BotonAceptar")();
                 });
                 guardar.PerformClick();
                 Assert.Equal("Nombre rechazado", aviso);
@@ -185,7 +157,7 @@ namespace Pruebas
                 DataGridView rejilla = Buscar<DataGridView>(f, "_Resultados");
                 DataGridViewRow fila = rejilla.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Nombre"].Value == "Siete");
                 rejilla.CurrentCell = fila.Cells["Nombre"];
-                return Pulsar("PGBuscador", "_BotonAceptar");
+                return Pulsar("PGBuscador", "_BotonAceptar")();
             });
             Assert.Equal(7, PGBuscador.BuscarElementoModal(config));
         }
@@ -199,8 +171,8 @@ namespace Pruebas
             {
                 d.OnAceptar += s => ++llamadas > 1;
                 AlEstarInactivo(
-                    () => Pulsar("PGDialogoModal", "_BotonAceptar"),
-                    () => (abiertoTrasRechazo = Abierto("PGDialogoModal") != null) && Pulsar("PGDialogoModal", "_BotonAceptar"));
+                    Pulsar("PGDialogoModal", "_BotonAceptar"),
+                    () => (abiertoTrasRechazo = Abierto("PGDialogoModal") != null) && Pulsar("PGDialogoModal", "_BotonAceptar")());
                 Assert.True(d.Mostrar("Título", "Descripción", new TextBox()));
             }
             Assert.True(abiertoTrasRechazo);
