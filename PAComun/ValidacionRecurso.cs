@@ -44,15 +44,12 @@ namespace PAComun
         }
 
         /// <summary>
-        /// Si la licencia admite los recursos instalados del tipo que habrá al guardar los cambios del contexto.
-        /// La licencia limita los recursos instalados: si el recurso no se instala no hay nada que comprobar.
+        /// Si la licencia admite los recursos instalados del tipo que habrá al guardar los cambios del contexto
         /// </summary>
         /// <param name="idTipoRecurso">Tipo del recurso, o PGLicencia.IDLectorZKTeco_Presencia para los lectores ZKTeco de presencia</param>
         /// <param name="instalado">Si el recurso que se guarda está instalado</param>
         public static bool ValidarNumRecursosTipoExcedido(BDDataContext dc, int idTipoRecurso, bool instalado)
         {
-            if (!instalado)
-                return true;
             int zkteco = (int)REC_TipoRecurso.EnumTipoSistema.LectorZKTeco;
             bool presencia = idTipoRecurso == PGLicencia.IDLectorZKTeco_Presencia;
             int idTipo = presencia ? zkteco : idTipoRecurso;

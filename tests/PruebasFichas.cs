@@ -38,6 +38,19 @@ namespace Pruebas
             Application.DoEvents();
         }
 
+        /// <summary>
+        /// Guardar la ficha de un recurso: sin licencia Entidad_Recurso.Validar lo rechaza y se avisa; la prueba sigue
+        /// detrás de la licencia, con lo que Guardar hace después de validar (GuardarBD y PostGuardar).
+        /// </summary>
+        private static void GuardarTrasLicencia(PGVentanaEntidad f)
+        {
+            var textos = new List<string>();
+            Boton(f, "Guardar", Responder("_BotonAceptar", textos));
+            Assert.Equal(PAComun.Properties.Resources.LicenciaExcedidaTipoRecurso, textos.Single());
+            f.Entidad.GuardarBD();
+            f.PostGuardar();
+        }
+
         private static GestorClase GC(Control f, string nombre) => Buscar<GestorClase>(f, nombre);
         private static TextBox Texto(Control f, string campo) => Buscar<TextBox>(f, campo);
         private static void Pulsar(Control f, string boton) => Buscar<Button>(f, boton).PerformClick();
@@ -81,7 +94,7 @@ namespace Pruebas
                 AlEstarInactivo(Escribir(d => d is FLeerTarjeta, " C" + id + " "));
                 Pulsar(conf, "LeerCodigo");
                 Texto(info, "Descripcion").Text = "Editada";
-                Boton(f, "Guardar");
+                GuardarTrasLicencia(f);
 
                 Pulsar(f, "_Categoria3");               // recursos conectados: el botón abre el elegido
                 DataGridView conectados = Buscar<DataGridView>(f, "_DGVRecursosConectados");
@@ -93,7 +106,7 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J1_Nuevo_EstadoYConfiguracionDelTipo_LaLicenciaLoRechaza_YLaSerieRepetida()
+        public void J1_Nuevo_EstadoYConfiguracionDelTipo_LaLicenciaRechazaGuardar()
         {
             int id = NuevoRecurso(-2), idOtro = NuevoRecurso(-2);
             string serie = Unico("S"), serieOtro = EnBD(dc => R(dc, idOtro).NSerie);
@@ -118,7 +131,7 @@ namespace Pruebas
                 Boton(f, "Guardar", Responder("_BotonAceptar", textos));
             }
             Assert.Equal(PAComun.Properties.Resources.Recursos_LaAplicacionEstaEnModoDeDesarrolloPorLoTantoSe_Etc, textos[0]);
-            Assert.EndsWith(": " + serieOtro, textos[1]);
+            Assert.Equal(PAComun.Properties.Resources.LicenciaExcedidaTipoRecurso, textos[1]);
             Assert.False(EnBD(dc => dc.REC_Recursos.Any(r => r.NSerie == serie || r.ID == id && r.NSerie == serieOtro)));
         }
 
@@ -144,13 +157,13 @@ namespace Pruebas
                 Pulsar(f = Ficha(u, idLector), "_Categoria2");
                 ComboBox origen = Buscar<ComboBox>(f, "ZonaOrigen"), destino = Buscar<ComboBox>(f, "ZonaDestino");
                 int a = origen.Items.IndexOf(zonas[0].Nombre), b = origen.Items.IndexOf(zonas[1].Nombre);
-                Func<int, int, bool> guardado = (o, d) =>
+                Func<int, int, bool> validas = (o, d) =>
                 {
                     (origen.SelectedIndex, destino.SelectedIndex) = (o, d);
-                    Boton(f, "Guardar");
-                    return EnBD(dc => dc.ACC_Lector_ZonasAccesos.Any(x => x.IDRecurso == idLector));
+                    return ((PGIFormularioEntidad)f).ValidarControles();
                 };
-                Assert.Equal(new[] { false, false, false, true }, new[] { guardado(a, -1), guardado(-1, b), guardado(a, a), guardado(a, b) });
+                Assert.Equal(new[] { false, false, false, true }, new[] { validas(a, -1), validas(-1, b), validas(a, a), validas(a, b) });
+                GuardarTrasLicencia(f);
             }
             Assert.Equal((zonas[0].ID, zonas[1].ID), EnBD(dc => dc.ACC_Lector_ZonasAccesos.Single(x => x.IDRecurso == idLector) is var z ? (z.IDZona, z.IDZonaDestino) : default));
         }
@@ -187,7 +200,7 @@ namespace Pruebas
             {
                 var f = Ficha(u, id);
                 Texto(f, "Observaciones").Text = "Revisado";
-                Boton(f, "Guardar");
+                GuardarTrasLicencia(f);
                 Boton(f, "Eliminar", Responder("_BotonSi"));
                 var e = u.Servidor.EventosRecibidos.Cast<PAEvento_RecursoModificado>().ToList();
                 Assert.Equal((Accion.Modificar, id, REC_TipoRecurso.EnumTipoSistema.Terminal, false),

@@ -31,25 +31,19 @@ namespace PGNucleo
     }
 
     /// <summary>
-    /// Licencia del producto. No hay ninguna licencia cargada: no permite ningún recurso,
-    /// así que las comprobaciones que la consultan rechazan.
+    /// Licencia del producto. No hay ninguna licencia cargada, así que no permite nada: las comprobaciones que la
+    /// consultan rechazan.
     /// </summary>
     public static class PGLicencia
     {
         /// <summary>Id con que la licencia cuenta los lectores ZKTeco en modo presencia (no es un tipo de recurso de BD).</summary>
         public const int IDLectorZKTeco_Presencia = -1000;
 
-        /// <summary>Recursos del tipo que la licencia permite: ninguno.</summary>
-        public static int NumRecursosPermitidos(int idTipoRecurso) => 0;
+        /// <summary>Si la licencia admite tener numRecursos recursos instalados del tipo: sin licencia, no.</summary>
+        public static bool PermiteRecursos(int idTipoRecurso, int numRecursos) => false;
 
-        /// <summary>Total de recursos que la licencia permite: ninguno.</summary>
-        public static int TotalRecursosPermitidos => 0;
-
-        /// <summary>Si la licencia admite tener numRecursos recursos del tipo.</summary>
-        public static bool PermiteRecursos(int idTipoRecurso, int numRecursos) => numRecursos <= NumRecursosPermitidos(idTipoRecurso);
-
-        /// <summary>Si la licencia admite tener numRecursos recursos en total.</summary>
-        public static bool PermiteTotalRecursos(int numRecursos) => numRecursos <= TotalRecursosPermitidos;
+        /// <summary>Si la licencia admite tener numRecursos recursos en total: sin licencia, no.</summary>
+        public static bool PermiteTotalRecursos(int numRecursos) => false;
     }
 }
 
