@@ -55,8 +55,6 @@ public class PruebasCodigos
         return true;
     });
 
-    static void Pulsar(Form f, string boton) => Buscar<Button>(f, boton).PerformClick();
-
     static void Marcar(Form f, string casilla) => Buscar<CheckBox>(f, casilla).Checked = true;
 
     static void Tipo(Form f, int id)

@@ -53,7 +53,6 @@ namespace Pruebas
 
         private static GestorClase GC(Control f, string nombre) => Buscar<GestorClase>(f, nombre);
         private static TextBox Texto(Control f, string campo) => Buscar<TextBox>(f, campo);
-        private static void Pulsar(Control f, string boton) => Buscar<Button>(f, boton).PerformClick();
         private static IEnumerable<Control> Todos(Control c) => c.Controls.Cast<Control>().SelectMany(x => Todos(x).Prepend(x));
 
         private static T EnBD<T>(Func<BDDataContext, T> f)

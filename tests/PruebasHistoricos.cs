@@ -23,7 +23,7 @@ namespace Pruebas
                 u.Accion(accion, Usuario.En("PGVisorInformes", f =>
                 {
                     filas.AddRange(((PGVisorInformes)f).Buscador.Resultados.Rows.Cast<DataGridViewRow>().Select(r => ((DataRowView)r.DataBoundItem).Row));
-                    Usuario.Buscar<Button>(f, "_BotonCerrar").PerformClick();
+                    Usuario.Pulsar(f, "_BotonCerrar");
                 }));
             }
             return filas;
@@ -81,7 +81,7 @@ namespace Pruebas
                 combo.SelectedItem = estado;
             Usuario.Buscar<DateTimePicker>(f, "Fecha").Value = DateTime.Today.AddDays(-dias);
             Usuario.Buscar<TextBox>(f, "Observaciones").Text = observaciones;
-            Usuario.Buscar<Button>(f, "_BotonAceptar").PerformClick();
+            Usuario.Pulsar(f, "_BotonAceptar");
             return true;
         };
 
@@ -91,7 +91,7 @@ namespace Pruebas
             var gc = EnDialogo<GestorClase>("_GC", out Form f);
             errores.Add(gc?["Fecha"].Error);
             if (gc != null)
-                Usuario.Buscar<Button>(f, "_BotonCancelar").PerformClick();
+                Usuario.Pulsar(f, "_BotonCancelar");
             return true;
         };
 
@@ -110,7 +110,7 @@ namespace Pruebas
         {
             if (EnDialogo<DataGridView>("_DGVHistorico", out Form f) == null)
                 return false;
-            Usuario.Buscar<Button>(f, "_BotonAceptar").PerformClick();
+            Usuario.Pulsar(f, "_BotonAceptar");
             return true;
         };
 

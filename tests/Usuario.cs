@@ -85,18 +85,21 @@ namespace Pruebas
             return true;
         };
 
+        /// <summary>Pulsa el botón de ese nombre dentro del control.</summary>
+        public static void Pulsar(Control raiz, string boton) => Buscar<Button>(raiz, boton).PerformClick();
+
         /// <summary>Paso: pulsa el botón del formulario abierto con ese nombre.</summary>
-        public static Func<bool> Pulsar(string formulario, string boton) => En(formulario, f => Buscar<Button>(f, boton).PerformClick());
+        public static Func<bool> Pulsar(string formulario, string boton) => En(formulario, f => Pulsar(f, boton));
 
         /// <summary>Paso: contesta el mensaje (PGMessageBox) con "_BotonSi", "_BotonNo" o "_BotonAceptar", guardando su texto.</summary>
         public static Func<bool> Responder(string boton, List<string> textos = null) =>
-            En("PGMessageBox", f => { textos?.Add(Buscar<Label>(f, "_Texto").Text); Buscar<Button>(f, boton).PerformClick(); });
+            En("PGMessageBox", f => { textos?.Add(Buscar<Label>(f, "_Texto").Text); Pulsar(f, boton); });
 
         /// <summary>Paso: en el buscador modal elige la fila del elemento id y acepta.</summary>
         public static Func<bool> ElegirEnBuscador(int id) => En("PGBuscador", f =>
         {
             ElegirFila(Buscar<PGNucleo.PGBuscador>(f, "_Buscador"), id);
-            Buscar<Button>(f, "_BotonAceptar").PerformClick();
+            Pulsar(f, "_BotonAceptar");
         });
 
         /// <summary>Busca (si aún no hay filas) y pone como fila actual la del elemento id.</summary>
