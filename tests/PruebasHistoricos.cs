@@ -102,7 +102,10 @@ namespace Pruebas
             if (rejilla == null || rejilla.Rows.Count <= fila)
                 return false;
             rejilla.CurrentCell = rejilla.Rows[fila].Cells[0];
-            f.BeginInvoke(new Action(() => Usuario.Buscar<ToolStrip>(f, "_Barra").Items[boton].PerformClick()));
+            // Con un temporizador y no con BeginInvoke, que en Mono calla la excepción del botón
+            var t = new Timer { Interval = 1 };
+            t.Tick += (s, e) => { t.Dispose(); Usuario.Buscar<ToolStrip>(f, "_Barra").Items[boton].PerformClick(); };
+            t.Start();
             return true;
         };
 
@@ -148,11 +151,11 @@ namespace Pruebas
             using (var u = new Usuario())
             {
                 u.Elegir("Recursos", idRecurso);
-                // Se edita la entrada de en medio (Activo → En reparación, un día después) y se elimina la última (Averiado)
-                u.Accion("Accion_GestionarHistoricoEstado", EnHistorico(1, "_BotonEditar"), Estado("En reparación", 4, "Al taller"),
-                    EnHistorico(2, "_BotonEliminar"), Usuario.Responder("_BotonSi"), AceptarHistorico);
+                // Se edita la última entrada (Averiado → En reparación, un día después) y se elimina la de en medio (Activo)
+                u.Accion("Accion_GestionarHistoricoEstado", EnHistorico(2, "_BotonEditar"), Estado("En reparación", 1, "Al taller"),
+                    EnHistorico(1, "_BotonEliminar"), Usuario.Responder("_BotonSi"), AceptarHistorico);
             }
-            Assert.Equal(new[] { "-1/10/Alta", "3/4/Al taller", "=3" }, Historico(idRecurso)); // el estado actual sigue a la última entrada
+            Assert.Equal(new[] { "-1/10/Alta", "3/1/Al taller", "=3" }, Historico(idRecurso)); // el estado actual sigue a la última entrada
         }
 
         [Fact]

@@ -120,7 +120,7 @@ namespace Modulo_GestionRecursos
             if (_DGVHistorico.CurrentRow.Index != 0)
                 fpre = (_DGVHistorico.Rows[_DGVHistorico.CurrentRow.Index - 1].Tag as REC_HistoricoEstadoRecurso).Fecha;
 
-            if (_DGVHistorico.CurrentRow.Index != _DGVHistorico.Rows.GetLastRow(DataGridViewElementStates.None))
+            if (_DGVHistorico.CurrentRow.Index != _DGVHistorico.Rows.Count - 1)
                 fpos = (_DGVHistorico.Rows[_DGVHistorico.CurrentRow.Index + 1].Tag as REC_HistoricoEstadoRecurso).Fecha;
 
             if (_EntidadRecurso.GestionarEstadoRecurso(_DGVHistorico.CurrentRow.Tag as REC_HistoricoEstadoRecurso, fpre, fpos, _EntidadRecurso.ListaEstados, false))
