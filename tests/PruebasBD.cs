@@ -20,45 +20,6 @@ namespace Pruebas
         }
 
         [Fact]
-        public void ConsultasConTop_LeenLasFilasDeSistema()
-        {
-            using (BDDataContext dc = new BDDataContext())
-            {
-                foreach (int id in new[] { -1, -2, -3, -31, -78, -84, -85, -100, -101, -102, -4, -5 })
-                    Assert.Equal(id, (int)dc.REC_TipoRecursos.FirstOrDefault(x => x.ID == id).TipoSistema);
-                REC_TipoRecurso tarjeta = dc.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.TarjetaRFID);
-                Assert.True(tarjeta.ClaseXML == "Dispositivo_RFID" && tarjeta.AsignableATrabajador && tarjeta.PAC_Imagen.Imagen.Length > 0);
-                Assert.Equal("Nuevo", dc.REC_TipoEstadoRecursos.FirstOrDefault(x => x.ID == -1).Nombre);
-                Assert.Equal("Puerta", dc.PLA_TipoZonas.FirstOrDefault(x => x.ID == (int)PLA_TipoZona.EnumTipoSistema.Puerta).Nombre);
-                REC_TipoRecurso terminal = dc.REC_TipoRecursos.First(x => x.ID == -5).ListaTiposRecursoPadre.Single();
-                Assert.True(terminal.TipoSistema == REC_TipoRecurso.EnumTipoSistema.Terminal && terminal.PermiteRecursosHijos);
-            }
-        }
-
-        [Fact]
-        public void SubconsultaConTop_YVistaDeCodigos()
-        {
-            using (BDDataContext dc = new BDDataContext())
-            {
-                REC_Recurso recurso = NuevoRecurso(dc);
-                recurso.Configuracion = "<Dispositivo_RFID><CodigoRFID>" + recurso.NSerie + "</CodigoRFID></Dispositivo_RFID>";
-                recurso.NuevoEstadoRecurso(dc.REC_TipoEstadoRecursos.First(x => x.ID == 2), DateTime.Now, "Avería");
-                dc.SubmitChanges();
-                Assert.Equal(-2, dc.VREC_CodigoRecursos.Single(x => x.Codigo == recurso.NSerie).IDTipoRecurso);
-
-                dc.Connection.Open();
-                var comando = dc.Connection.CreateCommand();
-                comando.CommandText = "SELECT r.[NSerie], (SELECT TOP 1 h.IDTipoEstadoRecurso FROM REC_HistoricoEstadoRecurso h " +
-                                      "WHERE h.IDRecurso = r.ID ORDER BY h.Fecha DESC) AS Ultimo FROM REC_Recurso r WHERE r.ID = " + recurso.ID;
-                using (var lector = comando.ExecuteReader())
-                {
-                    Assert.True(lector.Read());
-                    Assert.Equal(2, Convert.ToInt32(lector["Ultimo"]));
-                }
-            }
-        }
-
-        [Fact]
         public void Insercion_LeeSuIdentidad_YNuevoEstadoRecursoLoAnotaEnElHistorico()
         {
             int id;

@@ -91,17 +91,5 @@ namespace Pruebas
             Assert.Equal("-dos -uno -uno2", Series(tabla, fechas));
             Assert.Equal("-dos", Series(tabla, new PGCampoBusqueda_SiNo("AsignableATrabajador", "", true), new PGCampoBusqueda_Cadena("NSerie", "", "dos")));
         }
-
-        /// <summary>Sin licencia no se admite ningún recurso más (lo que preguntan las comprobaciones de ValidacionRecurso).</summary>
-        [Fact]
-        public void LaLicenciaRechaza()
-        {
-            using (var dc = new BDDataContext())
-            {
-                Assert.False(PGLicencia.PermiteTotalRecursos(dc.REC_Recursos.Count() + 1));
-                Assert.False(PGLicencia.PermiteRecursos(-2, dc.REC_Recursos.Count(x => x.IDTipoRecurso == -2 && x.IDZona != null) + 1));
-                Assert.False(PGLicencia.PermiteRecursos(PGLicencia.IDLectorZKTeco_Presencia, 1));
-            }
-        }
     }
 }

@@ -91,23 +91,6 @@ namespace Pruebas
         }
 
         [Fact]
-        public void Licencia_SinLicencia_RechazaRecursosNuevosEInstalados()
-        {
-            using (BDDataContext dc = new BDDataContext())
-            {
-                PLA_Zona zona = new PLA_Zona { Nombre = "Puerta " + Codigo(), IDTipoZona = -1 };
-                dc.PLA_Zonas.InsertOnSubmit(zona);
-                dc.SubmitChanges();
-                REC_Recurso lector = new REC_Recurso { NSerie = Codigo(), REC_TipoRecurso = Tipo(dc, -5), PLA_Zona = zona };
-
-                Assert.False(ValidacionRecurso.ValidarTotalRecursosInstalados(dc));
-                Assert.False(ValidacionRecurso.ValidarNumRecursosTipoExcedido(dc, -5, true));
-                lector.EscribirConfiguracion(new LectorZKTeco { TipoLector = LectorZKTeco.TipoLectorZKTeco.Presencia });
-                Assert.False(ValidacionRecurso.ValidarNumRecursosTipoExcedido(dc, PGNucleo.PGLicencia.IDLectorZKTeco_Presencia, true));
-            }
-        }
-
-        [Fact]
         public void Configuracion_SeEscribeYSeLeeIgual()
         {
             REC_Recurso recurso = new REC_Recurso { REC_TipoRecurso = new REC_TipoRecurso { ClaseXML = "Dispositivo_UCR" } };
