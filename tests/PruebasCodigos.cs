@@ -43,7 +43,12 @@ public class PruebasCodigos
 
     /// <summary>Paso: con el diálogo arriba, actúa tras devolver el control (puede abrir otro modal).</summary>
     static Func<bool> Luego(Action<Form> accion) => () =>
-        Arriba is Form f && f.Name == "PGDialogoModal" && Cerrados.All(x => x.IsDisposed) && f.BeginInvoke(accion, f) != null;
+    {
+        if (!(Arriba is Form f && f.Name == "PGDialogoModal" && Cerrados.All(x => x.IsDisposed)))
+            return false;
+        Despues(() => accion(f));
+        return true;
+    };
 
     /// <summary>Paso: el lector (un teclado) escribe el código en FLeerTarjeta y pulsa Intro.</summary>
     static Func<bool> Leer(string codigo) => Cierra(() =>

@@ -102,10 +102,7 @@ namespace Pruebas
             if (rejilla == null || rejilla.Rows.Count <= fila)
                 return false;
             rejilla.CurrentCell = rejilla.Rows[fila].Cells[0];
-            // Con un temporizador y no con BeginInvoke, que en Mono calla la excepción del botón
-            var t = new Timer { Interval = 1 };
-            t.Tick += (s, e) => { t.Dispose(); Usuario.Buscar<ToolStrip>(f, "_Barra").Items[boton].PerformClick(); };
-            t.Start();
+            Usuario.Despues(() => Usuario.Buscar<ToolStrip>(f, "_Barra").Items[boton].PerformClick());
             return true;
         };
 

@@ -85,6 +85,14 @@ namespace Pruebas
             return true;
         };
 
+        /// <summary>Hace la acción tras devolver el control (puede abrir un modal), con un temporizador: BeginInvoke en Mono calla sus excepciones.</summary>
+        public static void Despues(Action accion)
+        {
+            var t = new Timer { Interval = 1 };
+            t.Tick += (s, e) => { t.Dispose(); accion(); };
+            t.Start();
+        }
+
         /// <summary>Pulsa el botón de ese nombre dentro del control.</summary>
         public static void Pulsar(Control raiz, string boton) => Buscar<Button>(raiz, boton).PerformClick();
 
