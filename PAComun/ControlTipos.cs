@@ -48,6 +48,8 @@ namespace PAComun
 
         public void EscribirDatosEnControles()
         {
+            foreach (TabPage pagina in _Pestañas.TabPages.Cast<TabPage>().ToList())
+                pagina.Dispose();
             _Pestañas.TabPages.Clear();
             if (_DC == null)
                 return;

@@ -113,12 +113,13 @@ public class PruebasCodigos
                 Marcar(f, "_CH_AsignarRecurso");
                 Pulsar(f, "_BPersona");
             }), Responder("_BotonAceptar", textos), Cierra(ElegirEnBuscador(idPersona)),
-                Luego(f => Pulsar(f, "_BotonAceptar")), Responder("_BotonSi", textos));
+                Luego(f => Pulsar(f, "_BotonAceptar")), Responder("_BotonSi", textos), Responder("_BotonAceptar", textos));
             Assert.True(Ficha(idTarjeta));
         }
         Assert.Equal(new[] { c + "1", c + "2", c + "3" }, codigos);
         Assert.Equal(OtroModulo, textos[0]);
         Assert.Contains(c + "1", textos[1]);
+        Assert.StartsWith(R.FBuscarRecursoPorCodigo_LasAccionesSolicitadasSeHanRealizadoCorrectame_Etc, textos[2]);
         using (var dc = new BDDataContext())
         {
             REC_HistoricoAsignacionRecurso h = dc.REC_HistoricoAsignacionRecursos.Single(x => x.IDRecurso == idTarjeta);
@@ -146,7 +147,7 @@ public class PruebasCodigos
                 Marcar(f, "_CH_CrearRecurso");
                 aceptar(f);
             }), aviso, Luego(f => { Tipo(f, -2); CampoCodigo(f).Text = ""; aceptar(f); }), aviso,
-                Luego(f => { CampoCodigo(f).Text = c; aceptar(f); }), aviso, Luego(f => Pulsar(f, "_BotonCancelar")));
+                Luego(f => { CampoCodigo(f).Text = c.ToLower(); aceptar(f); }), aviso, Luego(f => Pulsar(f, "_BotonCancelar")));
         }
         Assert.Equal(new object[] { true, c }, vistos);
         Assert.Equal(new[] { R.FBuscarRecursoPorCodigo_ParaCrearUnNuevoRecursoDebeSeleccionarUnTipoDe_Etc,
@@ -171,9 +172,10 @@ public class PruebasCodigos
                 Marcar(f, "_CH_CrearRecurso");
                 Tipo(f, -78);
                 Pulsar(f, "_BotonAceptar");
-            }), Responder("_BotonSi", textos));
+            }), Responder("_BotonSi", textos), Responder("_BotonAceptar", textos));
         }
-        Assert.Contains(c, textos.Single());
+        Assert.Contains(c, textos[0]);
+        Assert.StartsWith(R.FBuscarRecursoPorCodigo_LasAccionesSolicitadasSeHanRealizadoCorrectame_Etc, textos[1]);
         using (var dc = new BDDataContext())
         {
             REC_Recurso r = dc.REC_Recursos.Single(x => x.NSerie == c);

@@ -183,11 +183,13 @@ namespace Pruebas
                 EnBD(dc => dc.REC_Incidencias.Single(x => x.ID == incidencia.ID).FechaFinalizacion = DateTime.Now);
                 Boton(f, "Eliminar", Responder("_BotonSi"), Responder("_BotonNo", textos));
                 Assert.True(f.Visible);
+                Boton(f, "Eliminar", new[] { "_BotonSi", "_BotonSi", "_BotonSi", "_BotonNo" }.Select(b => Responder(b, textos)).ToArray());
+                Assert.True(f.Visible);
                 Boton(f, "Eliminar", new[] { "", "", "", "" }.Select(x => Responder("_BotonSi", textos)).ToArray());
                 Assert.False(f.Visible);
             }
             string[] claves = { "utilizado", "instalado", "asignado", "conectados" };       // los avisos y preguntas, en orden
-            Assert.Equal(new[] { 0, 1, 1, 2, 3 }, textos.Select(t => Array.FindIndex(claves, t.Contains)).Where(i => i >= 0));
+            Assert.Equal(new[] { 0, 1, 1, 2, 3, 1, 2, 3 }, textos.Select(t => Array.FindIndex(claves, t.Contains)).Where(i => i >= 0));
             Assert.Equal((null, null), EnBD(dc => (R(dc, id), R(dc, idHijo).IDRecursoPadre)));
         }
 

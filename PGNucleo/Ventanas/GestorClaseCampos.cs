@@ -203,7 +203,14 @@ namespace PGNucleo
                     }
                     decimal d = decimal.Parse(texto, NumberStyles.Number, CultureInfo.CurrentCulture);
                     Type tipo = Valor?.GetType() ?? (d == decimal.Truncate(d) && Math.Abs(d) <= int.MaxValue ? typeof(int) : typeof(decimal));
-                    try { ValorDesdeEditor(Convert.ChangeType(d, tipo)); }
+                    try
+                    {
+                        // Un número con decimales no cabe en un campo entero: no se redondea
+                        object valor = Convert.ChangeType(d, tipo);
+                        _TextoNoValido = Convert.ToDecimal(valor) != d;
+                        if (!_TextoNoValido)
+                            ValorDesdeEditor(valor);
+                    }
                     catch (OverflowException) { _TextoNoValido = true; }
                 };
                 return t;

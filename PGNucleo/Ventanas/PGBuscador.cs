@@ -82,7 +82,10 @@ namespace PGNucleo
         public void CargarConfiguracion(PGConfigBuscador configuracion)
         {
             Configuracion = configuracion;
+            foreach (Control control in _Campos.Controls.Cast<Control>().ToList())
+                control.Dispose();
             _Campos.Controls.Clear();
+            _Ayuda.RemoveAll();
             _Aplicar.Clear();
             foreach (PGCampoBusqueda campo in configuracion.CamposBusqueda.Where(c => c != null))
                 AñadirCampo(campo);
@@ -183,6 +186,8 @@ namespace PGNucleo
             }
             Resultados.DataSource = null;
             Resultados.Columns.Clear();
+            foreach (Image imagen in _Imagenes.Values.Where(i => i != SinImagen))
+                imagen.Dispose();
             _Imagenes.Clear();
             var campos = Configuracion.CamposResultado.Where(c => c != null && tabla.Columns.Contains(c.Campo)).ToList();
             Resultados.AutoGenerateColumns = campos.Count == 0;

@@ -28,9 +28,10 @@ namespace PGNucleo
                 ShowInTaskbar = false, StartPosition = FormStartPosition.CenterScreen, AutoSize = true,
                 AutoSizeMode = AutoSizeMode.GrowAndShrink, Padding = new Padding(12)
             })
+            using (Bitmap imagen = icono.ToBitmap())
             {
                 var tabla = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, Dock = DockStyle.Fill };
-                tabla.Controls.Add(new PictureBox { Image = icono.ToBitmap(), Size = new Size(36, 36) }, 0, 0);
+                tabla.Controls.Add(new PictureBox { Image = imagen, Size = new Size(36, 36) }, 0, 0);
                 tabla.Controls.Add(new Label { Name = "_Texto", Text = texto, AutoSize = true, MaximumSize = new Size(480, 0), Padding = new Padding(4, 8, 4, 8) }, 1, 0);
                 var botones = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.RightToLeft, Anchor = AnchorStyles.Right };
                 if (pregunta)

@@ -184,6 +184,8 @@ namespace Modulo_GestionRecursos
                             }
                                 
                         }
+                        else
+                            return false;
                     }
                     _RecursoActual.EliminarDeBD(DC);
                     this.DC.SubmitChanges();

@@ -110,7 +110,7 @@ namespace Modulo_GestionRecursos
                     _GCUltimaDescarga["FechaUltimaDescarga"].Valor = null;
                 }
 
-                if (!_GCUltimaDescarga.Visible)
+                if (_GCConfiguracion.Location.Y != 98)
                 {
                     _GCUltimaDescarga.Visible = true;
                     _GCConfiguracion.Location = new Point(20, 98);
@@ -119,10 +119,13 @@ namespace Modulo_GestionRecursos
             }
             else
             {
-                _GCUltimaDescarga.Visible = false;
+                if (_GCConfiguracion.Location.Y != 20)
+                {
+                    _GCUltimaDescarga.Visible = false;
 
-                _GCConfiguracion.Location = new Point(20, 20);
-                _GCConfiguracion.Size = new Size(_GCConfiguracion.Size.Width, _GCConfiguracion.Size.Height + 78);
+                    _GCConfiguracion.Location = new Point(20, 20);
+                    _GCConfiguracion.Size = new Size(_GCConfiguracion.Size.Width, _GCConfiguracion.Size.Height + 78);
+                }
             }
             PGLog.LogInfoDebug("Inicio de carga de datos de la configuración ");            
 
@@ -152,9 +155,9 @@ namespace Modulo_GestionRecursos
                 {
                     Recurso.RecursoActual.EscribirConfiguracion(_ObjetoConfig.Objeto as ConfiguracionRecursoXML);
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    Recurso.RecursoActual.Configuracion = null;                
+                    throw;
                 }
             }
 

@@ -200,7 +200,7 @@ namespace Modulo_GestionRecursos
                     _Recurso.REC_TipoRecurso = _CBNuevoRecurso.SelectedValue as REC_TipoRecurso;
                     _Recurso.LeerConfiguracion().ValidarConfiguracion();
 
-                    if(_ListaRecursoCodigo.Any(x=>x.Codigo==_ECodigo.Text && x.Recurso.IDTipoRecurso == _Recurso.REC_TipoRecurso.ID))
+                    if(_ListaRecursoCodigo.Any(x=>x.Codigo==_ECodigo.Text.ToUpper() && x.Recurso.IDTipoRecurso == _Recurso.REC_TipoRecurso.ID))
                     {
                         throw new Exception(Properties.Resources.FBuscarRecursoPorCodigo_CodigoExiste);
                     }
@@ -279,7 +279,6 @@ namespace Modulo_GestionRecursos
                     if (_CH_AsignarRecurso.Checked)
                     {
                         informacion += "\n\n" + Properties.Resources.FBuscarRecursoPorCodigo_Y + " " + Properties.Resources.FBuscarRecursoPorCodigo_HaSidoAsignadoA + " " + _Persona.NombreCompleto;
-                        return;
                     }
                 }
                 else
@@ -289,6 +288,7 @@ namespace Modulo_GestionRecursos
                      + "       -" + Properties.Resources.FBuscarRecursoPorCodigo_Codigo + " : " + codigo
                       + "\n\n " + Properties.Resources.FBuscarRecursoPorCodigo_HaSidoAsignadoA + " " + _Persona.NombreCompleto;
                 }
+                PGMessageBox.Informar(informacion);
             }
                       
         }
@@ -531,6 +531,10 @@ namespace Modulo_GestionRecursos
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                _DC?.Dispose();
             }
             base.Dispose(disposing);
         }

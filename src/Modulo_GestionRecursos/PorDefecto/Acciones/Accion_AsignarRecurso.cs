@@ -253,9 +253,10 @@ namespace Modulo_GestionRecursos
                 PGMessageBox.Error(Properties.Resources.Acciones_Apartado_ElVehiculoAlQueSeDeseaAsignarElRecursoNoExiste_Etc, Modulo_GestionRecursos.Properties.Resources.ModuloRecursos_VistaAsignacionRecursos);
                 return;
             }
-            AsignacionRecurso.AsignarRecursoVehiculo(v, er.RecursoActual);
-            PGMessageBox.Informar(Properties.Resources.ApartadoRecurso_RecursoAsignadoOK, Modulo_GestionRecursos.Properties.Resources.ModuloRecursos_VistaAsignacionRecursos);
+            if(!AsignacionRecurso.AsignarRecursoVehiculo(v, er.RecursoActual))
+                return;
             er.DC.SubmitChanges();
+            PGMessageBox.Informar(Properties.Resources.ApartadoRecurso_RecursoAsignadoOK, Modulo_GestionRecursos.Properties.Resources.ModuloRecursos_VistaAsignacionRecursos);
             if(ventana != null && ventana is FEntidad_Recurso)
                 ((FEntidad_Recurso) ventana).ActualizarInfoRecurso(er);
         }

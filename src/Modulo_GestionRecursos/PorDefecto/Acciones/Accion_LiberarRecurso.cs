@@ -40,7 +40,7 @@ namespace Modulo_GestionRecursos
         /// <inheritdoc />
         public override void EjecutarAccion(int? idEntidad, PGVentanaCliente ventana)
         {
-            Entidad_Recurso er = new Entidad_Recurso();
+            using Entidad_Recurso er = new Entidad_Recurso();
             er.Cargar((int) idEntidad);
             if(er.RecursoActual.IDPersona != null)
             {

@@ -40,7 +40,7 @@ namespace Modulo_GestionRecursos
         /// <inheritdoc />
         public override void EjecutarAccion(int? idEntidad, PGVentanaCliente ventana)
         {
-            Entidad_Recurso er = new Entidad_Recurso();
+            using Entidad_Recurso er = new Entidad_Recurso();
             er.Cargar((int) idEntidad);
             var estados = er.ListaEstados;
             estados.Remove(er.RecursoActual.REC_TipoEstadoRecurso);
@@ -96,11 +96,11 @@ namespace Modulo_GestionRecursos
         /// <inheritdoc />
         public override void EjecutarAccion(int? idEntidad, PGVentanaCliente ventana)
         {
-            Entidad_Recurso er = new Entidad_Recurso();
+            using Entidad_Recurso er = new Entidad_Recurso();
             er.Cargar((int) idEntidad);
             FGestionarHistoricoEstado control = new FGestionarHistoricoEstado();
             control.EntidadRecurso = er;
-            PGDialogoModal dialogo = new PGDialogoModal();
+            using PGDialogoModal dialogo = new PGDialogoModal();
             if(dialogo.Mostrar(string.Format(Properties.Resources.ApartadoRecurso_BuscadorHistoricoEstadoTitulo,er.RecursoActual.NSerie), "", control))
             {
                 // Actualiza el estado actual del recurso de ser necesario (siempre que haya algo en el histórico)
@@ -111,7 +111,6 @@ namespace Modulo_GestionRecursos
                 if(ventana is FEntidad_Recurso)
                     ((FEntidad_Recurso) ventana).ActualizarInfoRecurso(er);
             }
-            dialogo.Dispose();
         }
 
         /// <inheritdoc />

@@ -327,7 +327,6 @@ WHERE 1 = 1 ";
             {
                 buscador.CamposResultado.Add(new PGCampoResultado("IDPersona", "IDPersona", false));
 
-                buscador.CamposBusqueda.Add(new PGCampoBusqueda_Cadena("NombreCompleto", Resources.ApartadoRecurso_BuscadorCampoNombrePersona));
                 buscador.CamposResultado.Add(new PGCampoResultado("NombreCompleto", Resources.ApartadoRecurso_BuscadorCampoNombrePersona));
             }
 

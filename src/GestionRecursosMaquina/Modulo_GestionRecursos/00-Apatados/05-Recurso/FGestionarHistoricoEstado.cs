@@ -70,6 +70,9 @@ namespace Modulo_GestionRecursos
             _DGVHistorico.Columns[Fecha.Name].HeaderText = Properties.Resources.ApartadoRecurso_Fecha;
             _DGVHistorico.Columns[Estado.Name].HeaderText = Properties.Resources.ApartadoRecurso_Estado;
             _DGVHistorico.Columns[Observaciones.Name].HeaderText = Properties.Resources.ApartadoRecurso_Observaciones;
+            // Las filas vecinas dan las fechas límite al editar: la tabla no se reordena
+            foreach (DataGridViewColumn columna in _DGVHistorico.Columns)
+                columna.SortMode = DataGridViewColumnSortMode.NotSortable;
 
             // Cargamos el histórico
             if (_EntidadRecurso != null)
