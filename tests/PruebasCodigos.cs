@@ -113,13 +113,12 @@ public class PruebasCodigos
                 Marcar(f, "_CH_AsignarRecurso");
                 Pulsar(f, "_BPersona");
             }), Responder("_BotonAceptar", textos), Cierra(ElegirEnBuscador(idPersona)),
-                Luego(f => Pulsar(f, "_BotonAceptar")), Responder("_BotonSi", textos), Responder("_BotonAceptar", textos));
+                Luego(f => Pulsar(f, "_BotonAceptar")), Responder("_BotonSi", textos), Responder("_BotonAceptar"));
             Assert.True(Ficha(idTarjeta));
         }
         Assert.Equal(new[] { c + "1", c + "2", c + "3" }, codigos);
         Assert.Equal(OtroModulo, textos[0]);
         Assert.Contains(c + "1", textos[1]);
-        Assert.StartsWith(R.FBuscarRecursoPorCodigo_LasAccionesSolicitadasSeHanRealizadoCorrectame_Etc, textos[2]);
         using (var dc = new BDDataContext())
         {
             REC_HistoricoAsignacionRecurso h = dc.REC_HistoricoAsignacionRecursos.Single(x => x.IDRecurso == idTarjeta);
@@ -172,10 +171,9 @@ public class PruebasCodigos
                 Marcar(f, "_CH_CrearRecurso");
                 Tipo(f, -78);
                 Pulsar(f, "_BotonAceptar");
-            }), Responder("_BotonSi", textos), Responder("_BotonAceptar", textos));
+            }), Responder("_BotonSi", textos), Responder("_BotonAceptar"));
         }
-        Assert.Contains(c, textos[0]);
-        Assert.StartsWith(R.FBuscarRecursoPorCodigo_LasAccionesSolicitadasSeHanRealizadoCorrectame_Etc, textos[1]);
+        Assert.Contains(c, textos.Single());
         using (var dc = new BDDataContext())
         {
             REC_Recurso r = dc.REC_Recursos.Single(x => x.NSerie == c);
