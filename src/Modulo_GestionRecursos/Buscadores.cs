@@ -153,7 +153,7 @@ namespace Modulo_GestionRecursos
 
             buscador.Tabla = tabla;
 
-            buscador.CamposBusqueda.Add(new PGCampoBusqueda_Cadena("NSerie", Resources.ApartadoRecurso_BuscadorCampoNSerie, "").InsertarDescripcion(Resources.Entidad_Recurso_IntroduzcaElNpmeroDeSerieOUnaParteDelRecurso));
+            buscador.CamposBusqueda.Add(new PGCampoBusqueda_Cadena("NSerie", Resources.ApartadoRecurso_BuscadorCampoNSerie, "").InsertarDescripcion(Resources.Entidad_Recurso_IntroduzcaElNumeroDeSerieOUnaParteDelRecurso));
             buscador.CamposBusqueda.Add(new PGCampoBusqueda_Cadena("Descripcion", Resources.ApartadoTipoRecurso_BuscadorCampoDescripcion, "").InsertarDescripcion(Resources.Entidad_Recurso_IntroduzcaLaDescripcionOUnaParteDelRecurso));
             buscador.CamposBusqueda.Add(new PGCampoBusqueda_ComboBox("IDTipoRecurso", Resources.ModuloRecursos_BuscadorCampoTipoRecurso, typeof(TipoRecurso), "ID", "Referencia").InsertarDescripcion(Resources.Entidad_Recurso_SeleccioneLosTiposDeRecursosQueDeseaObtener));
             buscador.CamposBusqueda.Add(new PGCampoBusqueda_ComboBox("IDTipoEstadoRecurso", Resources.ApartadoRecurso_Estado, typeof(TipoEstado), "ID", "Nombre").InsertarDescripcion(Resources.Entidad_Recurso_SeleccioneElEstadoDeLosRecursosQueDeseaObtener));
@@ -384,7 +384,7 @@ WHERE 1 = 1 ";
 
             if (recurso == null)
             {
-                buscador.CamposBusqueda.Add(new PGCampoBusqueda_Cadena("NSerie", Resources.ApartadoRecurso_BuscadorCampoNSerie).InsertarDescripcion(Resources.Entidad_Recurso_IntroduzcaElNpmeroDeSerieOUnaParteDelRecurso));
+                buscador.CamposBusqueda.Add(new PGCampoBusqueda_Cadena("NSerie", Resources.ApartadoRecurso_BuscadorCampoNSerie).InsertarDescripcion(Resources.Entidad_Recurso_IntroduzcaElNumeroDeSerieOUnaParteDelRecurso));
                 buscador.CamposBusqueda.Add(new PGCampoBusqueda_ComboBox("IDTipoRecurso", Resources.ModuloRecursos_BuscadorCampoTipoRecurso, typeof(TipoRecurso), "ID", "Referencia").InsertarDescripcion(Resources.Entidad_Recurso_SeleccioneLosTiposDeRecursosQueDeseaObtener));
             }
             buscador.CamposBusqueda.Add(new PGCampoBusqueda_ComboBox("IDTipoIncidencia", Resources.ApartadoRecurso_TipoIncidencia, typeof(REC_TipoIncidencia), "ID", "Nombre").InsertarDescripcion(Resources.Entidad_Recurso_SeleccioneElTipoDeIncidencia));
@@ -434,7 +434,7 @@ WHERE 1 = 1 ";
 
             buscador.Tabla = tabla;
 
-            buscador.CamposBusqueda.Add(new PGCampoBusqueda_Cadena("NSerie", Resources.ApartadoRecurso_BuscadorCampoNSerie, "").InsertarDescripcion(Resources.Entidad_Recurso_IntroduzcaElNpmeroDeSerieOUnaParteDelRecurso));
+            buscador.CamposBusqueda.Add(new PGCampoBusqueda_Cadena("NSerie", Resources.ApartadoRecurso_BuscadorCampoNSerie, "").InsertarDescripcion(Resources.Entidad_Recurso_IntroduzcaElNumeroDeSerieOUnaParteDelRecurso));
             buscador.CamposBusqueda.Add(new PGCampoBusqueda_Cadena("Descripcion", Resources.ApartadoTipoRecurso_BuscadorCampoDescripcion, "").InsertarDescripcion(Resources.Entidad_Recurso_IntroduzcaLaDescripcionOUnaParteDelRecurso));
             buscador.CamposBusqueda.Add(new PGCampoBusqueda_ComboBox("IDTipoRecurso", Resources.ModuloRecursos_BuscadorCampoTipoRecurso, typeof(TipoRecurso), "ID", "Referencia").InsertarDescripcion(Resources.Entidad_Recurso_SeleccioneLosTiposDeRecursosQueDeseaObtener));
             buscador.CamposBusqueda.Add(new PGCampoBusqueda_ComboBox("IDTipoEstadoRecurso", Resources.ApartadoRecurso_Estado, typeof(TipoEstado), "ID", "Nombre").InsertarDescripcion(Resources.Entidad_Recurso_SeleccioneElEstadoDeLosRecursosQueDeseaObtener));

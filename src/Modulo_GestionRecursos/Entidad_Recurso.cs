@@ -105,7 +105,7 @@ namespace Modulo_GestionRecursos
 
         public override void CargarBD(int id)
         {
-            this._RecursoActual = this.DC.REC_Recursos.Where(x => x.ID == (int?)id).FirstOrDefault();
+            this._RecursoActual = this.DC.REC_Recursos.Where(x => x.ID == id).FirstOrDefault();
 
             if (_RecursoActual == null)
             {
@@ -231,7 +231,7 @@ namespace Modulo_GestionRecursos
             // No puede existir dos recursos del mismo tipo y número de serie
             if(DC.REC_Recursos.FirstOrDefault(x => x != this.RecursoActual && x.NSerie == this.RecursoActual.NSerie && x.IDTipoRecurso == this.RecursoActual.IDTipoRecurso) != null)
             {
-                throw new Exception(Modulo_GestionRecursos.Properties.Resources.Entidad_Recurso_YaExisteUnRecursoDeEseTipoConElMismoNpmeroDeSerie + ": " + this.RecursoActual.NSerie);
+                throw new Exception(Modulo_GestionRecursos.Properties.Resources.Entidad_Recurso_YaExisteUnRecursoDeEseTipoConElMismoNumeroDeSerie + ": " + this.RecursoActual.NSerie);
             }
 
             if (this.AbiertoDesdeArbolDeZonas)

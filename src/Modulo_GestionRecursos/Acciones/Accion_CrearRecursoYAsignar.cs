@@ -107,7 +107,7 @@ namespace Modulo_GestionRecursos
         /// </summary>
         public override int IDApartado
         {
-            get { return 1002; }
+            get { return (int)TiposApartado.TRA_TB_TRA_Trabajador_Listado; }
         }
     }
 
@@ -121,7 +121,7 @@ namespace Modulo_GestionRecursos
         /// </summary>
         public override int IDApartado
         {
-            get { return 3003; }
+            get { return (int)TiposApartado.NOM_TB_NOM_Contacto; }
         }
     }
 
@@ -135,7 +135,7 @@ namespace Modulo_GestionRecursos
         /// </summary>
         public override int IDApartado
         {
-            get { return 3001; }
+            get { return (int)TiposApartado.CLI_TB_CLI_Cliente; }
         }
     }
 
@@ -149,7 +149,7 @@ namespace Modulo_GestionRecursos
         /// </summary>
         public override int IDApartado
         {
-            get { return 19004; }
+            get { return (int)TiposApartado.CONTRATA_Contrata; }
         }
     }
 

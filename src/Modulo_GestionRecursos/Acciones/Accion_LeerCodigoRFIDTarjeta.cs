@@ -19,7 +19,7 @@ namespace Modulo_GestionRecursos
         {
             get
             {
-                return 5002;
+                return (int)TiposApartado.REC_Recurso_Listado;
             }
         }
 

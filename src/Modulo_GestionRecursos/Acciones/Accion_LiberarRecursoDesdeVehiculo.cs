@@ -20,7 +20,7 @@ namespace Modulo_GestionRecursos
         {
             get
             {
-                return 14002;
+                return (int)TiposApartado.VEHICULO_Vehiculo_Listado;
             }
         }
 
@@ -114,7 +114,7 @@ namespace Modulo_GestionRecursos
         {
             get
             {
-                return 14002;
+                return (int)TiposApartado.VEHICULO_Vehiculo_Listado;
             }
         }
 
@@ -198,7 +198,7 @@ namespace Modulo_GestionRecursos
         {
             get
             {
-                return 14002;
+                return (int)TiposApartado.VEHICULO_Vehiculo_Listado;
             }
         }
 

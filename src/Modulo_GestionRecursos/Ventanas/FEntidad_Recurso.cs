@@ -8,7 +8,6 @@ using static PGNucleo.GestorClase;
 using PAComun;
 using System.Linq;
 using PAComun.ConfiguracionRecursosXML;
-using static PGNucleo.GestorClase;
 using Modulo_GestionRecursos.Properties;
 using PAComun.Clases;
 
@@ -69,8 +68,7 @@ namespace Modulo_GestionRecursos
 
         public void EscribirDatosEnControles()
         {
-            OrigenDatos_Objeto infoRecurso = new OrigenDatos_Objeto(typeof(REC_Recurso), Recurso.RecursoActual);
-            _GCInfoRecurso.OrigenDatos = infoRecurso;
+            _GCInfoRecurso.OrigenDatos = new OrigenDatos_Objeto(typeof(REC_Recurso), Recurso.RecursoActual);
 
             if (Recurso.RecursoActual.ID != 0)
             {
@@ -151,29 +149,22 @@ namespace Modulo_GestionRecursos
 
             if (_GCConfiguracion.DatosModificados)
             {
-                try
-                {
-                    Recurso.RecursoActual.EscribirConfiguracion(_ObjetoConfig.Objeto as ConfiguracionRecursoXML);
-                }
-                catch (Exception)
-                {
-                    throw;
-                }
+                Recurso.RecursoActual.EscribirConfiguracion(_ObjetoConfig.Objeto as ConfiguracionRecursoXML);
             }
 
             try
             {
-                PLA_Zona zone2 = null;
-                PLA_Zona zone = null;
+                PLA_Zona zonaOrigen = null;
+                PLA_Zona zonaDestino = null;
                 if (_GCConfiguracion["ZonaOrigen"].Valor != null)
                 {
-                    zone2 = Recurso.DC.PLA_Zonas.FirstOrDefault(x => x.ID == (int)_GCConfiguracion["ZonaOrigen"].Valor);
+                    zonaOrigen = Recurso.DC.PLA_Zonas.FirstOrDefault(x => x.ID == (int)_GCConfiguracion["ZonaOrigen"].Valor);
                 }
                 if (_GCConfiguracion["ZonaDestino"].Valor != null)
                 {
-                    zone = Recurso.DC.PLA_Zonas.FirstOrDefault(x => x.ID == (int)_GCConfiguracion["ZonaDestino"].Valor);
+                    zonaDestino = Recurso.DC.PLA_Zonas.FirstOrDefault(x => x.ID == (int)_GCConfiguracion["ZonaDestino"].Valor);
                 }
-                if (zone2 == null)
+                if (zonaOrigen == null)
                 {
                     while (Recurso.RecursoActual.ACC_Lector_ZonasAccesos.Count > 0)
                     {
@@ -191,8 +182,8 @@ namespace Modulo_GestionRecursos
                         Recurso.RecursoActual.ACC_Lector_ZonasAccesos.Add(zonaAcceso);
                     }
 
-                    zonaAcceso.PLA_Zona = zone2;
-                    zonaAcceso.IDZonaDestinoPLA_Zona = zone;
+                    zonaAcceso.PLA_Zona = zonaOrigen;
+                    zonaAcceso.IDZonaDestinoPLA_Zona = zonaDestino;
                 }
             }
             catch
@@ -202,19 +193,19 @@ namespace Modulo_GestionRecursos
 
         public bool ValidarControles()
         {
-            bool flag = true;
+            bool zonasValidas = true;
             try
             {
                 if (_GCConfiguracion["ZonaOrigen"].Valor == null)
                 {
                     if (_GCConfiguracion["ZonaDestino"].Valor == null)
                     {
-                        flag = true;
+                        zonasValidas = true;
                     }
                     else
                     {
                         _GCConfiguracion["ZonaOrigen"].Error = Properties.Resources.FEntidad_Recurso_SiSeleccionaUnaZonaDeDestinoEsNecesarioSelecci_Etc;
-                        flag = false;
+                        zonasValidas = false;
                     }
                 }
                 else if (_GCConfiguracion["ZonaDestino"].Valor != null)
@@ -222,25 +213,25 @@ namespace Modulo_GestionRecursos
                     if (object.Equals(_GCConfiguracion["ZonaOrigen"].Valor, _GCConfiguracion["ZonaDestino"].Valor))
                     {
                         _GCConfiguracion["ZonaOrigen"].Error = Properties.Resources.FEntidad_Recurso_LaZonaDeOrigenNoPuedeSerLaMismaQueLaZonaDeDest_Etc;
-                        flag = false;
+                        zonasValidas = false;
                     }
                     else
                     {
-                        flag = true;
+                        zonasValidas = true;
                     }
                 }
                 else
                 {
                     _GCConfiguracion["ZonaDestino"].Error = Properties.Resources.FEntidad_Recurso_SiSeleccionaUnaZonaDeOrigenEsNecesarioSeleccio_Etc;
-                    flag = false;
+                    zonasValidas = false;
                 }
             }
             catch (Exception)
             {
-                flag = true;
+                zonasValidas = true;
             }
 
-            return flag && _GCConfiguracion.ValidarCampos() && _GCInfoRecurso.ValidarCampos();
+            return zonasValidas && _GCConfiguracion.ValidarCampos() && _GCInfoRecurso.ValidarCampos();
         }
         #endregion
 
@@ -259,50 +250,50 @@ namespace Modulo_GestionRecursos
 
 		public void ActualizarInfoRecurso(Entidad_Recurso er)
 		{
-            PAC_Persona pAC_Persona = er.RecursoActual.PAC_Persona;
-            string str;
-            if (pAC_Persona != null)
+            PAC_Persona persona = er.RecursoActual.PAC_Persona;
+            string asignadoA;
+            if (persona != null)
             {
-                if (pAC_Persona.TRA_Trabajador != null)
+                if (persona.TRA_Trabajador != null)
                 {
-                    str = Resources.ApartadoRecurso_Trabajador;
+                    asignadoA = Resources.ApartadoRecurso_Trabajador;
                 }
-                else if (pAC_Persona.CLI_Cliente != null)
+                else if (persona.CLI_Cliente != null)
                 {
-                    str = Resources.ApartadoRecurso_Cliente;
+                    asignadoA = Resources.ApartadoRecurso_Cliente;
                 }
                 else
                 {
-                    str = Resources.ApartadoRecurso_Contacto;
+                    asignadoA = Resources.ApartadoRecurso_Contacto;
                 }
-                str = str + " " + pAC_Persona.DarNombreCompleto();
+                asignadoA = asignadoA + " " + persona.DarNombreCompleto();
             }
             else
             {
-                VIS_Vehiculo vISVehiculo = er.RecursoActual.VIS_Vehiculo;
-                if (vISVehiculo != null)
+                VIS_Vehiculo vehiculo = er.RecursoActual.VIS_Vehiculo;
+                if (vehiculo != null)
                 {
-                    str = Resources.FEntidad_Recurso_VehiculoConMatricula + " " + vISVehiculo.Matricula;
+                    asignadoA = Resources.FEntidad_Recurso_VehiculoConMatricula + " " + vehiculo.Matricula;
                 }
                 else if (er.RecursoActual.REC_TipoRecurso == null)
                 {
-                    str = Resources.ApartadoRecurso_RecursoNoAsignado;
+                    asignadoA = Resources.ApartadoRecurso_RecursoNoAsignado;
                 }
                 else if (!er.RecursoActual.REC_TipoRecurso.AsignableACliente && !er.RecursoActual.REC_TipoRecurso.AsignableATrabajador && !er.RecursoActual.REC_TipoRecurso.AsignableAVehiculo)
                 {
-                    str = Resources.ApartadoRecurso_RecursoNoAsignableAPersonas;
+                    asignadoA = Resources.ApartadoRecurso_RecursoNoAsignableAPersonas;
                 }
                 else
                 {
-                    str = Resources.ApartadoRecurso_RecursoNoAsignado;
+                    asignadoA = Resources.ApartadoRecurso_RecursoNoAsignado;
                 }
             }
-            _GCAsignacion["Asignado"].Valor = str;
+            _GCAsignacion["Asignado"].Valor = asignadoA;
 
-            PLA_Zona pLAZones = er.RecursoActual.PLA_Zona;
-            if (pLAZones != null)
+            PLA_Zona zona = er.RecursoActual.PLA_Zona;
+            if (zona != null)
             {
-                _GCInstalado["Instalado"].Valor = pLAZones.Nombre;
+                _GCInstalado["Instalado"].Valor = zona.Nombre;
             }
             else if (er.RecursoActual.REC_TipoRecurso == null)
             {
@@ -317,14 +308,14 @@ namespace Modulo_GestionRecursos
                 _GCInstalado["Instalado"].Valor = Resources.ApartadoRecurso_RecursoNoInstalable;
             }
 
-            REC_Recurso rECRecurso = er.RecursoActual.IDRecursoPadreREC_Recurso;
-            if (rECRecurso != null)
+            REC_Recurso recursoPadre = er.RecursoActual.IDRecursoPadreREC_Recurso;
+            if (recursoPadre != null)
             {
-                _GCAsociacion["Asociado"].Valor = string.Concat(rECRecurso.Descripcion, ".  ", Resources.ApartadoRecurso_BuscadorCampoNSerie, " ", rECRecurso.NSerie);
+                _GCAsociacion["Asociado"].Valor = string.Concat(recursoPadre.Descripcion, ".  ", Resources.ApartadoRecurso_BuscadorCampoNSerie, " ", recursoPadre.NSerie);
             }
             else if (er.RecursoActual.REC_TipoRecurso == null)
             {
-                _GCAsociacion["Asociado"].Valor = Resources.FEntidad_Recurso_ElRecursoNoEstaAsociadoANingpnRecurso;
+                _GCAsociacion["Asociado"].Valor = Resources.FEntidad_Recurso_ElRecursoNoEstaAsociadoANingunRecurso;
             }
             else if (!er.RecursoActual.REC_TipoRecurso.AsignableARecurso)
             {
@@ -332,7 +323,7 @@ namespace Modulo_GestionRecursos
             }
             else
             {
-                _GCAsociacion["Asociado"].Valor = Resources.FEntidad_Recurso_ElRecursoNoEstaAsociadoANingpnRecurso;
+                _GCAsociacion["Asociado"].Valor = Resources.FEntidad_Recurso_ElRecursoNoEstaAsociadoANingunRecurso;
             }
 
             REC_TipoEstadoRecurso estadoUltimaModificacion = er.EstadoUltimaModificacion;

@@ -62,33 +62,33 @@ namespace Modulo_GestionRecursos
 
 			PGLog.LogInfo("Cargando ParCombo");
 			
-			List<ParCombo> l= new List<ParCombo>();
-			BD.REC_TipoRecurso c;
+			List<ParCombo> tiposRecurso= new List<ParCombo>();
+			BD.REC_TipoRecurso tipo;
 
 				
-				c = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -3);
-				l.Add(new ParCombo(c.Nombre,  c));
+				tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)BD.REC_TipoRecurso.EnumTipoSistema.UCR);
+				tiposRecurso.Add(new ParCombo(tipo.Nombre,  tipo));
 			
-				c = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -1);
-				l.Add(new ParCombo(c.Nombre,  c));
+				tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)BD.REC_TipoRecurso.EnumTipoSistema.TelefonoDECT);
+				tiposRecurso.Add(new ParCombo(tipo.Nombre,  tipo));
 												
-				c = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -2);
-				l.Add(new ParCombo(c.Nombre,  c));
+				tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)BD.REC_TipoRecurso.EnumTipoSistema.TarjetaRFID);
+				tiposRecurso.Add(new ParCombo(tipo.Nombre,  tipo));
 			
-				c = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -78);
-				l.Add(new ParCombo(c.Nombre,  c));
+				tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)BD.REC_TipoRecurso.EnumTipoSistema.TarjetaMiFare);
+				tiposRecurso.Add(new ParCombo(tipo.Nombre,  tipo));
 			
-				c = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -31);
-				l.Add(new ParCombo(c.Nombre,  c));
+				tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)BD.REC_TipoRecurso.EnumTipoSistema.TagVehiculo);
+				tiposRecurso.Add(new ParCombo(tipo.Nombre,  tipo));
 				
-				c = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -100);
-				l.Add(new ParCombo(c.Nombre,  c));
+				tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)BD.REC_TipoRecurso.EnumTipoSistema.TagLocalizacion);
+				tiposRecurso.Add(new ParCombo(tipo.Nombre,  tipo));
 			
-				c = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -102);
-				l.Add(new ParCombo(c.Nombre,  c));
+				tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)BD.REC_TipoRecurso.EnumTipoSistema.PulseraLocalizacion);
+				tiposRecurso.Add(new ParCombo(tipo.Nombre,  tipo));
 			
-				c = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -101);
-				l.Add(new ParCombo(c.Nombre,  c));
+				tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)BD.REC_TipoRecurso.EnumTipoSistema.TagLocalizacionPulsador);
+				tiposRecurso.Add(new ParCombo(tipo.Nombre,  tipo));
 			
 
 			PGLog.LogInfo("Fin");
@@ -99,25 +99,25 @@ namespace Modulo_GestionRecursos
 		/// </summary>
 		private void CargarListaRecursoCodigo()
 		{
-			List<VREC_CodigoRecurso> lRec = _DC.VREC_CodigoRecursos.ToList();
-			List<REC_Recurso> lRecurso = _DC.REC_Recursos.ToList();
+			List<VREC_CodigoRecurso> listaCodigos = _DC.VREC_CodigoRecursos.ToList();
+			List<REC_Recurso> listaRecursos = _DC.REC_Recursos.ToList();
 
 			_ListaRecursoCodigo = new List<RecursoCodigo>();
 
-			foreach (VREC_CodigoRecurso vrec in lRec)
+			foreach (VREC_CodigoRecurso vrec in listaCodigos)
 			{
 				RecursoCodigo rc = new RecursoCodigo();
 				rc.Codigo = vrec.Codigo.ToUpper();
 
 				// Encuentro el recurso maestro por su id
-				rc.Recurso = lRecurso.FirstOrDefault(x => x.ID == vrec.IDRecurso);
+				rc.Recurso = listaRecursos.FirstOrDefault(x => x.ID == vrec.IDRecurso);
 
 				// Si el recurso no puede ser asignado a ningún tipo de persona continuamos con el siguiente VREC_CodigoRecurso
 				if (!(rc.Recurso.REC_TipoRecurso.AsignableACliente || rc.Recurso.REC_TipoRecurso.AsignableAContacto || 
 					 rc.Recurso.REC_TipoRecurso.AsignableATrabajador || rc.Recurso.REC_TipoRecurso.AsignableAContrata)) continue;
 
-				// Solo se admiten los códigos de los tipos -78 y -2
-				if (!((vrec.IDTipoRecurso == -78) || (vrec.IDTipoRecurso == -2))) continue;
+				// Solo se admiten los códigos de las tarjetas MiFare y RFID
+				if (!((vrec.IDTipoRecurso == (int)BD.REC_TipoRecurso.EnumTipoSistema.TarjetaMiFare) || (vrec.IDTipoRecurso == (int)BD.REC_TipoRecurso.EnumTipoSistema.TarjetaRFID))) continue;
 
 				rc.Persona = rc.Recurso.PAC_Persona;
 				_ListaRecursoCodigo.Add(rc);

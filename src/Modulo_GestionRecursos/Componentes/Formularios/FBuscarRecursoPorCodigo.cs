@@ -92,30 +92,30 @@ namespace Modulo_GestionRecursos
                                       ActivarBotonPersona);
 
             PGLog.LogInfo("Cargando ParCombo");
-            List<ParCombo> TipoRecurso = new List<ParCombo>();
+            List<ParCombo> tiposRecurso = new List<ParCombo>();
             REC_TipoRecurso tipo;
-            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -3);
-            TipoRecurso.Add(new ParCombo(tipo.Referencia, tipo));
-            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -1);
-            TipoRecurso.Add(new ParCombo(tipo.Referencia, tipo));
-            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -2);
-            TipoRecurso.Add(new ParCombo(tipo.Referencia, tipo));
-            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -78);
-            TipoRecurso.Add(new ParCombo(tipo.Referencia, tipo));
-            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -31);
-            TipoRecurso.Add(new ParCombo(tipo.Referencia, tipo));
-            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -100);
-            TipoRecurso.Add(new ParCombo(tipo.Referencia, tipo));
-            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -102);
-            TipoRecurso.Add(new ParCombo(tipo.Referencia, tipo));
-            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -101);
-            TipoRecurso.Add(new ParCombo(tipo.Referencia, tipo));
-            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -84);
-            TipoRecurso.Add(new ParCombo(tipo.Referencia, tipo));
-            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == -85);
-            TipoRecurso.Add(new ParCombo(tipo.Referencia, tipo));
+            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.UCR);
+            tiposRecurso.Add(new ParCombo(tipo.Referencia, tipo));
+            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.TelefonoDECT);
+            tiposRecurso.Add(new ParCombo(tipo.Referencia, tipo));
+            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.TarjetaRFID);
+            tiposRecurso.Add(new ParCombo(tipo.Referencia, tipo));
+            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.TarjetaMiFare);
+            tiposRecurso.Add(new ParCombo(tipo.Referencia, tipo));
+            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.TagVehiculo);
+            tiposRecurso.Add(new ParCombo(tipo.Referencia, tipo));
+            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.TagLocalizacion);
+            tiposRecurso.Add(new ParCombo(tipo.Referencia, tipo));
+            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.PulseraLocalizacion);
+            tiposRecurso.Add(new ParCombo(tipo.Referencia, tipo));
+            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.TagLocalizacionPulsador);
+            tiposRecurso.Add(new ParCombo(tipo.Referencia, tipo));
+            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.TagLocalizacionWifi);
+            tiposRecurso.Add(new ParCombo(tipo.Referencia, tipo));
+            tipo = _DC.REC_TipoRecursos.FirstOrDefault(x => x.ID == (int)REC_TipoRecurso.EnumTipoSistema.TagLocalizacionBLE);
+            tiposRecurso.Add(new ParCombo(tipo.Referencia, tipo));
 
-            _CBNuevoRecurso.DataSource = TipoRecurso.OrderBy(x => x.Texto).ToList();
+            _CBNuevoRecurso.DataSource = tiposRecurso.OrderBy(x => x.Texto).ToList();
             _CBNuevoRecurso.DisplayMember = "Texto";
             _CBNuevoRecurso.ValueMember = "Valor";
             _CBNuevoRecurso.SelectedItem = null;
@@ -169,26 +169,26 @@ namespace Modulo_GestionRecursos
             {
                 switch ((_CBNuevoRecurso.SelectedValue as REC_TipoRecurso).ID)
                 {
-                    case -85:
-                    case -84:
-                    case -102:
-                    case -101:
-                    case -100:
+                    case (int)REC_TipoRecurso.EnumTipoSistema.TagLocalizacionBLE:
+                    case (int)REC_TipoRecurso.EnumTipoSistema.TagLocalizacionWifi:
+                    case (int)REC_TipoRecurso.EnumTipoSistema.PulseraLocalizacion:
+                    case (int)REC_TipoRecurso.EnumTipoSistema.TagLocalizacionPulsador:
+                    case (int)REC_TipoRecurso.EnumTipoSistema.TagLocalizacion:
                         _Recurso = CreacionRecursos.CrearTagLocalizacion(_ECodigo.Text, _CBNuevoRecurso.SelectedValue as REC_TipoRecurso);
                         break;
-                    case -31:
+                    case (int)REC_TipoRecurso.EnumTipoSistema.TagVehiculo:
                         _Recurso = CreacionRecursos.CrearTagVehiculo(_ECodigo.Text);
                         break;
-                    case -3:
+                    case (int)REC_TipoRecurso.EnumTipoSistema.UCR:
                         _Recurso = CreacionRecursos.CrearRecursoUCR(_ECodigo.Text, TipoModeloUCR.UCR2003);
                         break;
-                    case -1:
+                    case (int)REC_TipoRecurso.EnumTipoSistema.TelefonoDECT:
                         _Recurso = CreacionRecursos.CrearRecursoDECT(_ECodigo.Text);
                         break;
-                    case -2:
+                    case (int)REC_TipoRecurso.EnumTipoSistema.TarjetaRFID:
                         _Recurso = CreacionRecursos.CrearRecursoTarjeta(_ECodigo.Text);
                         break;
-                    case -78:
+                    case (int)REC_TipoRecurso.EnumTipoSistema.TarjetaMiFare:
                         _Recurso = CreacionRecursos.CrearRecursoTarjetaMiFare(_ECodigo.Text);
                         break;
                     default:
@@ -237,10 +237,10 @@ namespace Modulo_GestionRecursos
             if (_CH_AsignarRecurso.Checked)
             {          
                 
-                bool tipoConcreto = _Persona.TRA_Trabajador != null;
+                bool trabajador = _Persona.TRA_Trabajador != null;
                 bool cliente = _Persona.CLI_Cliente != null;
-                bool contacto = !tipoConcreto && !cliente;
-                if (tipoConcreto && !_Recurso.REC_TipoRecurso.AsignableATrabajador)
+                bool contacto = !trabajador && !cliente;
+                if (trabajador && !_Recurso.REC_TipoRecurso.AsignableATrabajador)
                 {
                     throw new Exception(Properties.Resources.FBuscarRecursoPorCodigo_LosRecursosDeEsteTipoSoloPuedenAsignarseATraba_Etc);
                 }

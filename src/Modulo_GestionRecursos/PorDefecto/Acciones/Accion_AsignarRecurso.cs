@@ -17,7 +17,7 @@ namespace Modulo_GestionRecursos
         #region Valores por defecto
 
         /// <inheritdoc />
-        public override int IDApartado => 5002;
+        public override int IDApartado => (int)TiposApartado.REC_Recurso_Listado;
 
         /// <inheritdoc />
         public override string Grupo => Modulo_GestionRecursos.Properties.Resources.ApartadoRecurso_AccionAsignarGrupo;

@@ -15,7 +15,7 @@ namespace Modulo_GestionRecursos
         #region Valores por defecto
 
         /// <inheritdoc />
-        public override int IDApartado => 5002;
+        public override int IDApartado => (int)TiposApartado.REC_Recurso_Listado;
 
         /// <inheritdoc />
         public override int Posicion => 1;
@@ -72,7 +72,7 @@ namespace Modulo_GestionRecursos
         #region Valores por defecto
 
         /// <inheritdoc />
-        public override int IDApartado => 5002;
+        public override int IDApartado => (int)TiposApartado.REC_Recurso_Listado;
 
         /// <inheritdoc />
         public override int Posicion => 2;
@@ -128,7 +128,7 @@ namespace Modulo_GestionRecursos
         #region Valores por defecto
 
         /// <inheritdoc />
-        public override int IDApartado => 5002;
+        public override int IDApartado => (int)TiposApartado.REC_Recurso_Listado;
 
         /// <inheritdoc />
         public override int Posicion => 3;

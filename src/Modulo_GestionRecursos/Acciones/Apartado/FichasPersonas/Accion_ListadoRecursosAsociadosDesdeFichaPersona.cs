@@ -47,7 +47,7 @@ namespace Modulo_GestionRecursos
                 PAC_Persona persona = dc.PAC_Personas.FirstOrDefault(x => x.ID == (int)idEntidad);
                 if (persona == null)
                 {
-                    PGMessageBox.Avisar(Properties.Resources.Acciones_Apartado_NoSeHaPodidoEncontrarElElementoSeleccionado, Properties.Resources.Acciones_Apartado_BpsquedaEnBaseDeDatos);
+                    PGMessageBox.Avisar(Properties.Resources.Acciones_Apartado_NoSeHaPodidoEncontrarElElementoSeleccionado, Properties.Resources.Acciones_Apartado_BusquedaEnBaseDeDatos);
                     return;
                 }
 
