@@ -8,20 +8,21 @@ using PAComun.Clases.Recursos;
 using Xunit;
 using static Pruebas.Usuario;
 using R = Modulo_GestionRecursos.Properties.Resources;
+using TipoSistema = BD.REC_TipoRecurso.EnumTipoSistema;
 
 namespace Pruebas
 {
-    /// <summary>Asignar y liberar recursos (J3, J4, J5, J13, J14, J17) y finalizar incidencias (J18) desde el cliente.</summary>
+    /// <summary>Asignar y liberar recursos (desde Recursos y desde los apartados de personas y vehículos) y finalizar incidencias desde el cliente.</summary>
     public class PruebasAsignacion
     {
         private static readonly string OK = R.ApartadoRecurso_RecursoAsignadoOK, Liberado = R.ApartadoRecurso_RecursoLiberadoOK,
             YaAsignado = R.ApartadoRecurso_AccionAsignarRecursoYaAsignado;
-        private readonly List<string> t = new List<string>();
+        private readonly List<string> textos = new List<string>();
         private readonly List<int> ofrecidos = new List<int>();
         private Usuario u;
-        private Func<bool> Aceptar => Responder("_BotonAceptar", t);
-        private Func<bool> Si => Responder("_BotonSi", t);
-        private Func<bool> No => Responder("_BotonNo", t);
+        private Func<bool> Aceptar => Responder("_BotonAceptar", textos);
+        private Func<bool> Si => Responder("_BotonSi", textos);
+        private Func<bool> No => Responder("_BotonNo", textos);
 
         /// <summary>Persona y vehículo del recurso y de su último histórico de asignación; devuelve cuántos hay.</summary>
         private static int Comprobar(int idRecurso, int? persona, int? vehiculo)
@@ -70,31 +71,31 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J3_AsignarRecursoATrabajador()
+        public void AsignarRecursoATrabajador()
         {
-            int idRecurso = NuevoRecurso(-2), idPersona = NuevaPersona("TRA_Trabajador");
+            int idRecurso = NuevoRecurso((int)TipoSistema.TarjetaRFID), idPersona = NuevaPersona("TRA_Trabajador");
             using (u = new Usuario())
                 Ejecutar("Recursos", idRecurso, "AsignarRecursoATrabajador", Elegir(idPersona), Aceptar);
             Assert.Equal(1, Comprobar(idRecurso, idPersona, null));
-            Assert.Equal(new[] { OK }, t);
+            Assert.Equal(new[] { OK }, textos);
         }
 
         [Fact]
-        public void J4_AsignarRecursoAVehiculo()
+        public void AsignarRecursoAVehiculo()
         {
-            int idRecurso = NuevoRecurso(-31), idVehiculo = NuevoVehiculo();
+            int idRecurso = NuevoRecurso((int)TipoSistema.TagVehiculo), idVehiculo = NuevoVehiculo();
             using (u = new Usuario())
                 Ejecutar("Recursos", idRecurso, "AsignarRecursoAVehiculo", Elegir(idVehiculo), Aceptar);
             Assert.Equal(1, Comprobar(idRecurso, null, idVehiculo));
-            Assert.Equal(new[] { OK }, t);
+            Assert.Equal(new[] { OK }, textos);
         }
 
         /// <summary>Avisos y preguntas al asignar desde Recursos (cada rama una vez, en distintos tipos de persona).</summary>
         [Fact]
-        public void J3_J4_ReglasAlAsignar()
+        public void ReglasAlAsignarDesdeRecursos()
         {
             int cliente = NuevaPersona("CLI_Cliente"), contacto = NuevaPersona("CLI_Contacto"), empleado = NuevaPersona("CTT_Empleado"), vehiculo = NuevoVehiculo();
-            int dect = NuevoRecurso(-1), tarjeta = NuevoRecurso(-2), deCliente = Asignado(-2, cliente), deEmpleado = Asignado(-2, empleado), tag = Asignado(-31, null, vehiculo);
+            int dect = NuevoRecurso((int)TipoSistema.TelefonoDECT), tarjeta = NuevoRecurso((int)TipoSistema.TarjetaRFID), deCliente = Asignado((int)TipoSistema.TarjetaRFID, cliente), deEmpleado = Asignado((int)TipoSistema.TarjetaRFID, empleado), tag = Asignado((int)TipoSistema.TagVehiculo, null, vehiculo);
             using (u = new Usuario())
             {
                 // Tipo no asignable (DECT a cliente, tarjeta a vehículo): aviso
@@ -113,40 +114,40 @@ namespace Pruebas
             Assert.Equal(2, Comprobar(deEmpleado, empleado, null) + Comprobar(tag, null, vehiculo));
             Assert.Equal(new[] { R.ApartadoRecurso_AccionAsignarNoATrabajadores, R.Acciones_Apartado_ElRecursoNoSePuedeAsignarAVehiculos,
                 YaAsignado, YaAsignado, OK, YaAsignado, R.ApartadoRecurso_RecursoAsignadoMismaPersona,
-                YaAsignado, YaAsignado, R.Acciones_Apartado_ElRecursoYaEstabaAsignadoAEseVehiculo }, t);
+                YaAsignado, YaAsignado, R.Acciones_Apartado_ElRecursoYaEstabaAsignadoAEseVehiculo }, textos);
         }
 
         /// <summary>Liberar de una persona, de un vehículo, y un recurso sin asignar (solo se informa).</summary>
         [Fact]
-        public void J5_LiberarRecurso()
+        public void LiberarRecurso()
         {
-            int dePersona = Asignado(-2, NuevaPersona("TRA_Trabajador")), deVehiculo = Asignado(-31, null, NuevoVehiculo()), libre = NuevoRecurso(-2);
+            int dePersona = Asignado((int)TipoSistema.TarjetaRFID, NuevaPersona("TRA_Trabajador")), deVehiculo = Asignado((int)TipoSistema.TagVehiculo, null, NuevoVehiculo()), libre = NuevoRecurso((int)TipoSistema.TarjetaRFID);
             using (u = new Usuario())
                 foreach (int id in new[] { dePersona, deVehiculo, libre })
                     Ejecutar("Recursos", id, "LiberarRecurso", Aceptar);
             Assert.Equal(4, Comprobar(dePersona, null, null) + Comprobar(deVehiculo, null, null) + Comprobar(libre, null, null));
-            Assert.Equal(new[] { Liberado, Liberado, R.ModuloRecursos_RecursoNoAsignado }, t);
+            Assert.Equal(new[] { Liberado, Liberado, R.ModuloRecursos_RecursoNoAsignado }, textos);
         }
 
         [Fact]
-        public void J13_AsignarRecursoDesdeTrabajadores()
+        public void AsignarRecursoDesdeTrabajadores()
         {
-            int trabajador = NuevaPersona("TRA_Trabajador"), tarjeta = NuevoRecurso(-2), tag = NuevoRecurso(-31);
+            int trabajador = NuevaPersona("TRA_Trabajador"), tarjeta = NuevoRecurso((int)TipoSistema.TarjetaRFID), tag = NuevoRecurso((int)TipoSistema.TagVehiculo);
             using (u = new Usuario())
                 Ejecutar("Trabajadores", trabajador, "AsignarRecursoATrabajadorDesdeTrabajador", Viendo(tarjeta), Aceptar);
             Assert.Contains(tarjeta, ofrecidos);
             Assert.DoesNotContain(tag, ofrecidos);
             Assert.Equal(1, Comprobar(tarjeta, trabajador, null));
-            Assert.Equal(new[] { OK }, t);
+            Assert.Equal(new[] { OK }, textos);
         }
 
         /// <summary>Avisos y preguntas al asignar desde los apartados de personas y de vehículos.</summary>
         [Fact]
-        public void J13_J17_ReglasAlAsignarDesdePersonasYVehiculos()
+        public void ReglasAlAsignarDesdePersonasYVehiculos()
         {
             int cliente = NuevaPersona("CLI_Cliente"), contacto = NuevaPersona("CLI_Contacto"), empleado = NuevaPersona("CTT_Empleado");
             int v1 = NuevoVehiculo(), v2 = NuevoVehiculo();
-            int tarjeta = Asignado(-2, cliente), tagDePersona = Asignado(-31, cliente), tag = Asignado(-31, null, v1);
+            int tarjeta = Asignado((int)TipoSistema.TarjetaRFID, cliente), tagDePersona = Asignado((int)TipoSistema.TagVehiculo, cliente), tag = Asignado((int)TipoSistema.TagVehiculo, null, v1);
             using (u = new Usuario())
             {
                 // Persona: la misma → aviso; otra → pregunta (No: sigue igual; Sí: cambia)
@@ -162,26 +163,26 @@ namespace Pruebas
             Assert.Equal(3, Comprobar(tagDePersona, cliente, null) + Comprobar(tag, null, v2));
             Assert.Equal(new[] { R.ApartadoRecurso_RecursoAsignadoMismaPersona, YaAsignado, YaAsignado, OK, YaAsignado,
                 "El recurso seleccionado ya está asignado al vehículo seleccionado",
-                "El recurso seleccionado está ya asignado a otro vehículo. \n¿Desea cambiar la asignación al vehículo seleccionado?", OK }, t);
+                "El recurso seleccionado está ya asignado a otro vehículo. \n¿Desea cambiar la asignación al vehículo seleccionado?", OK }, textos);
         }
 
         [Fact]
-        public void J14_LiberarRecursoDesdeTrabajadores()
+        public void LiberarRecursoDesdeTrabajadores()
         {
-            int trabajador = NuevaPersona("TRA_Trabajador"), suyo = Asignado(-2, trabajador);
-            Asignado(-2, NuevaPersona("TRA_Trabajador"));
+            int trabajador = NuevaPersona("TRA_Trabajador"), suyo = Asignado((int)TipoSistema.TarjetaRFID, trabajador);
+            Asignado((int)TipoSistema.TarjetaRFID, NuevaPersona("TRA_Trabajador"));
             using (u = new Usuario())
                 Ejecutar("Trabajadores", trabajador, "LiberarRecursoDesdeTrabajador", Viendo(suyo), Aceptar);
             Assert.Equal(new[] { suyo }, ofrecidos);
             Assert.Equal(2, Comprobar(suyo, null, null));
-            Assert.Equal(new[] { Liberado }, t);
+            Assert.Equal(new[] { Liberado }, textos);
         }
 
         /// <summary>Asignar (solo recursos asignables a vehículos) y liberar desde ambos apartados de vehículos.</summary>
         [Fact]
-        public void J17_AsignarYLiberarDesdeVehiculos()
+        public void AsignarYLiberarDesdeVehiculos()
         {
-            int vehiculo = NuevoVehiculo(true), tag = NuevoRecurso(-31), tarjeta = NuevoRecurso(-2);
+            int vehiculo = NuevoVehiculo(true), tag = NuevoRecurso((int)TipoSistema.TagVehiculo), tarjeta = NuevoRecurso((int)TipoSistema.TarjetaRFID);
             using (u = new Usuario())
             {
                 Ejecutar("Vehículos", vehiculo, "AsignarRecursoAVehiculoDesdeVehiculo", Viendo(tag), Aceptar);
@@ -192,14 +193,14 @@ namespace Pruebas
             Assert.Equal(4, Comprobar(tag, null, null));
             Assert.Contains(tag, ofrecidos);
             Assert.DoesNotContain(tarjeta, ofrecidos);
-            Assert.Equal(new[] { OK, Liberado, OK, Liberado }, t);
+            Assert.Equal(new[] { OK, Liberado, OK, Liberado }, textos);
         }
 
         /// <summary>Se ofrecen las abiertas del recurso; No no cambia nada; Sí finaliza la elegida ahora, por el trabajador del usuario.</summary>
         [Fact]
-        public void J18_FinalizarIncidencias()
+        public void FinalizarIncidencias()
         {
-            int idRecurso = NuevoRecurso(-1);
+            int idRecurso = NuevoRecurso((int)TipoSistema.TelefonoDECT);
             List<REC_Incidencia> inc;
             using (var dc = new BDDataContext())
             {
@@ -215,7 +216,7 @@ namespace Pruebas
                 Ejecutar("Incidencias", idRecurso, "GestionIncidencias", Elegir(inc[1].ID), Si);
             }
             Assert.Equal(new[] { inc[2].ID, inc[1].ID }, ofrecidos);
-            Assert.Equal(new[] { R.ApartadoRecurso_PreguntaFinalizarIncidencias, R.ApartadoRecurso_PreguntaFinalizarIncidencias }, t);
+            Assert.Equal(new[] { R.ApartadoRecurso_PreguntaFinalizarIncidencias, R.ApartadoRecurso_PreguntaFinalizarIncidencias }, textos);
             using (var dc = new BDDataContext())
             {
                 inc = dc.REC_Incidencias.Where(i => i.IDRecurso == idRecurso).OrderBy(i => i.ID).ToList();

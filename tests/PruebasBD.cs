@@ -2,15 +2,16 @@ using System;
 using System.Linq;
 using BD;
 using Xunit;
+using TipoSistema = BD.REC_TipoRecurso.EnumTipoSistema;
 
 namespace Pruebas
 {
     /// <summary>
-    /// Reglas de BD sobre las que descansan los trabajos: el contexto a través del sustituto de SQL Server en MariaDB
+    /// Reglas de BD sobre las que descansa el módulo: el contexto a través del sustituto de SQL Server en MariaDB
     /// </summary>
     public class PruebasBD
     {
-        private static REC_Recurso NuevoRecurso(BDDataContext dc, int idTipo = -2)
+        private static REC_Recurso NuevoRecurso(BDDataContext dc, int idTipo = (int)TipoSistema.TarjetaRFID)
         {
             REC_Recurso recurso = new REC_Recurso { NSerie = "PBD" + Guid.NewGuid().ToString("N").Substring(0, 12) };
             recurso.REC_TipoRecurso = dc.REC_TipoRecursos.First(x => x.ID == idTipo);
@@ -67,9 +68,9 @@ namespace Pruebas
             int id, idHijo;
             using (BDDataContext dc = new BDDataContext())
             {
-                REC_Recurso terminal = NuevoRecurso(dc, -4), lector = NuevoRecurso(dc, -5);
+                REC_Recurso terminal = NuevoRecurso(dc, (int)TipoSistema.Terminal), lector = NuevoRecurso(dc, (int)TipoSistema.LectorZKTeco);
                 lector.IDRecursoPadreREC_Recurso = terminal;
-                PLA_Zona zona = new PLA_Zona { Nombre = "Entrada", IDTipoZona = -1 };
+                PLA_Zona zona = new PLA_Zona { Nombre = "Entrada", IDTipoZona = (int)PLA_TipoZona.EnumTipoSistema.Puerta };
                 terminal.ACC_Lector_ZonasAccesos.Add(new ACC_Lector_ZonasAcceso { PLA_Zona = zona, IDZonaDestinoPLA_Zona = zona });
                 terminal.SAT_TerminalUltimaDescarga = new SAT_TerminalUltimaDescarga { FechaUltimaDescarga = DateTime.Now };
                 terminal.REC_Incidencias.Add(new REC_Incidencia { FechaInicio = DateTime.Now, Contador = 1, FechaFinalizacion = DateTime.Now });

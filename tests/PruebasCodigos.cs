@@ -14,10 +14,11 @@ using Xunit;
 using static Pruebas.Usuario;
 using R = Modulo_GestionRecursos.Properties.Resources;
 using BR = Modulo_GestionRecursos.BuscadoresRecursos;
+using TipoSistema = BD.REC_TipoRecurso.EnumTipoSistema;
 
 namespace Pruebas;
 
-/// <summary>Recursos por su código (J11, J12, J19), buscadores de recursos (J20) y apartados (J21).</summary>
+/// <summary>Recursos por su código (leerlo, crearlo y asignarlo, buscador de tarjetas), buscadores de recursos y apartados.</summary>
 public class PruebasCodigos
 {
     /// <summary>Recursos del tipo con esos códigos en su configuración (una sola INSERT); el id del primero.</summary>
@@ -93,12 +94,12 @@ public class PruebasCodigos
     const string OtroModulo = "La ficha de este elemento pertenece a un módulo que no forma parte de este programa.";
 
     [Fact]
-    public void J11_LeerCodigoBuscarAbrirFichasYAsignar()
+    public void LeerCodigoBuscarAbrirFichasYAsignar()
     {
         string c = Codigo();
-        int idTarjeta = ConCodigo(-2, null, c + "1"), idPersona = NuevaPersona("TRA_Trabajador");
-        ConCodigo(-78, NuevaPersona("CLI_Contacto"), c + "2");
-        ConCodigo(-1, null, c + "3");
+        int idTarjeta = ConCodigo((int)TipoSistema.TarjetaRFID, null, c + "1"), idPersona = NuevaPersona("TRA_Trabajador");
+        ConCodigo((int)TipoSistema.TarjetaMiFare, NuevaPersona("CLI_Contacto"), c + "2");
+        ConCodigo((int)TipoSistema.TelefonoDECT, null, c + "3");
         List<string> codigos = null, textos = new List<string>();
         using (var u = new Usuario())
         {
@@ -127,10 +128,10 @@ public class PruebasCodigos
     }
 
     [Fact]
-    public void J11_Reglas_MasDe100_SinTipoOSinCodigo_CodigoRepetido()
+    public void BuscarPorCodigo_Reglas_MasDe100_SinTipoOSinCodigo_CodigoRepetido()
     {
         string c = Codigo();
-        ConCodigo(-2, null, Enumerable.Range(0, 100).Select(i => c + i.ToString("000")).Concat(new[] { c }).ToArray());
+        ConCodigo((int)TipoSistema.TarjetaRFID, null, Enumerable.Range(0, 100).Select(i => c + i.ToString("000")).Concat(new[] { c }).ToArray());
         var vistos = new List<object>();
         var textos = new List<string>();
         Func<bool> aviso = Cierra(Responder("_BotonAceptar", textos));
@@ -145,7 +146,7 @@ public class PruebasCodigos
                 vistos.Add(string.Join(",", Codigos(f)));
                 Marcar(f, "_CH_CrearRecurso");
                 aceptar(f);
-            }), aviso, Luego(f => { Tipo(f, -2); CampoCodigo(f).Text = ""; aceptar(f); }), aviso,
+            }), aviso, Luego(f => { Tipo(f, (int)TipoSistema.TarjetaRFID); CampoCodigo(f).Text = ""; aceptar(f); }), aviso,
                 Luego(f => { CampoCodigo(f).Text = c.ToLower(); aceptar(f); }), aviso, Luego(f => Pulsar(f, "_BotonCancelar")));
         }
         Assert.Equal(new object[] { true, c }, vistos);
@@ -157,7 +158,7 @@ public class PruebasCodigos
     }
 
     [Fact]
-    public void J12_CrearRecursoYAsignarDesdeTrabajador()
+    public void CrearRecursoYAsignarDesdeTrabajador()
     {
         string c = Codigo();
         int idPersona = NuevaPersona("TRA_Trabajador");
@@ -169,7 +170,7 @@ public class PruebasCodigos
             {
                 CampoCodigo(f).Text = c;
                 Marcar(f, "_CH_CrearRecurso");
-                Tipo(f, -78);
+                Tipo(f, (int)TipoSistema.TarjetaMiFare);
                 Pulsar(f, "_BotonAceptar");
             }), Responder("_BotonSi", textos), Responder("_BotonAceptar"));
         }
@@ -183,12 +184,12 @@ public class PruebasCodigos
     }
 
     [Fact]
-    public void J19_BuscadorDeTarjetas()
+    public void BuscadorDeTarjetas()
     {
         string c = Codigo();
-        int idRfid = ConCodigo(-2, NuevaPersona("TRA_Trabajador"), c + "1");
-        ConCodigo(-78, null, c + "2");
-        ConCodigo(-1, null, c + "3");
+        int idRfid = ConCodigo((int)TipoSistema.TarjetaRFID, NuevaPersona("TRA_Trabajador"), c + "1");
+        ConCodigo((int)TipoSistema.TarjetaMiFare, null, c + "2");
+        ConCodigo((int)TipoSistema.TelefonoDECT, null, c + "3");
         var textos = new List<string>();
         using (var u = new Usuario())
         {
@@ -220,9 +221,9 @@ public class PruebasCodigos
     }
 
     [Fact]
-    public void J20_BuscadoresDeRecursos()
+    public void BuscadoresDeRecursos()
     {
-        int idP = NuevaPersona("TRA_Trabajador"), idV = NuevoVehiculo(), idA = NuevoRecurso(-2), idB = NuevoRecurso(-31);
+        int idP = NuevaPersona("TRA_Trabajador"), idV = NuevoVehiculo(), idA = NuevoRecurso((int)TipoSistema.TarjetaRFID), idB = NuevoRecurso((int)TipoSistema.TagVehiculo);
         var inc = new[] { new REC_Incidencia { IDRecurso = idA, FechaInicio = DateTime.Now },
             new REC_Incidencia { IDRecurso = idB, FechaInicio = DateTime.Now, FechaFinalizacion = DateTime.Now } };
         REC_Recurso a, b;
@@ -242,7 +243,7 @@ public class PruebasCodigos
         Es(BR.DarBuscadorRecursosAsignadosAPersonas(idP, "P"), "ID", idA);
         Es(BR.DarBuscadorRecursosAsignadosAVehiculo(idV, m), "ID", idB);
         Es(Con(BR.DarBuscadorRecursosInstalables(tabla), "NSerie", a.NSerie), "ID", idA);
-        Es(Con(Con(BR.DarBuscadorRecursosPadre(tabla), "NSerie", b.NSerie), "IDTipoRecurso", -31), "ID", idB);
+        Es(Con(Con(BR.DarBuscadorRecursosPadre(tabla), "NSerie", b.NSerie), "IDTipoRecurso", (int)TipoSistema.TagVehiculo), "ID", idB);
         Es(Con(BR.DarBuscadorHistoricoEstado(null), "NSerie", a.NSerie), "IDTipoEstadoRecurso", -1);
         Es(Con(BR.DarBuscadorHistoricoEstado(a), "Fecha", DateTime.Today.AddDays(-5), "Desde"), "ID"); // la inicial es de hace 10 días
         Es(BR.DarBuscadorAsignacionesPersona(null, idP, "P"), "IDRecurso", idA);
@@ -255,33 +256,38 @@ public class PruebasCodigos
     }
 
     [Fact]
-    public void J21_ApartadosConSusListasYAcciones()
+    public void ApartadosConSusListasYAcciones()
     {
-        int idR = NuevoRecurso(-2), idV = NuevoVehiculo();
+        int idR = NuevoRecurso((int)TipoSistema.TarjetaRFID), idV = NuevoVehiculo();
         using (var dc = new BDDataContext())
         {
             dc.REC_Incidencias.InsertOnSubmit(new REC_Incidencia { IDRecurso = idR, FechaInicio = DateTime.Now });
             dc.SubmitChanges();
         }
         // Apartado, un elemento de su lista, IDApartado de sus acciones
-        var apartados = new (string, int, int)[]
+        var apartados = new (string, int, TiposApartado)[]
         {
-            ("Recursos", idR, 5002), ("Tipos de recurso", -2, 5001), ("Trabajadores", NuevaPersona("TRA_Trabajador"), 1002),
-            ("Clientes", NuevaPersona("CLI_Cliente"), 3001), ("Contactos", NuevaPersona("CLI_Contacto"), 3003),
-            ("Contratas", NuevaPersona("CTT_Empleado"), 19004), ("Vehículos", idV, 14002), ("Incidencias", idR, 5003),
-            ("Vehículos de contratas", NuevoVehiculo(true), 19005),
+            ("Recursos", idR, TiposApartado.REC_Recurso_Listado),
+            ("Tipos de recurso", (int)TipoSistema.TarjetaRFID, TiposApartado.REC_TipoRecurso_Listado),
+            ("Trabajadores", NuevaPersona("TRA_Trabajador"), TiposApartado.TRA_TB_TRA_Trabajador_Listado),
+            ("Clientes", NuevaPersona("CLI_Cliente"), TiposApartado.CLI_TB_CLI_Cliente),
+            ("Contactos", NuevaPersona("CLI_Contacto"), TiposApartado.NOM_TB_NOM_Contacto),
+            ("Contratas", NuevaPersona("CTT_Empleado"), TiposApartado.CONTRATA_Contrata),
+            ("Vehículos", idV, TiposApartado.VEHICULO_Vehiculo_Listado),
+            ("Incidencias", idR, TiposApartado.REC_Apartado_Listado_Incidencias),
+            ("Vehículos de contratas", NuevoVehiculo(true), TiposApartado.Vehiculo_Contrata_Listado),
         };
         using (var u = new Usuario())
         {
             ToolStrip barra = Buscar<ToolStrip>(u.Principal, "_Barra");
-            foreach ((string nombre, int id, int idApartado) in apartados)
+            foreach ((string nombre, int id, TiposApartado apartado) in apartados)
             {
                 u.Elegir(nombre, id);
                 var elementos = barra.Items.Cast<ToolStripItem>().SelectMany(i => i is ToolStripDropDownItem d ? d.DropDownItems.Cast<ToolStripItem>() : new[] { i });
                 var acciones = elementos.Select(i => typeof(Entidad_Recurso).Assembly.GetType("Modulo_GestionRecursos." + i.Name)).Where(t => t != null).ToList();
-                Assert.Equal(idApartado != 5001, acciones.Count > 0);
-                Assert.All(acciones, t => Assert.Equal(idApartado, ((PGAccionApartado)Activator.CreateInstance(t)).IDApartado));
-                Assert.Equal(idApartado is 5001 || idApartado is 5002, elementos.Count(i => i.Name is "_BotonNuevo" || i.Name is "_BotonAbrir") == 2);
+                Assert.Equal(apartado != TiposApartado.REC_TipoRecurso_Listado, acciones.Count > 0);
+                Assert.All(acciones, t => Assert.Equal((int)apartado, ((PGAccionApartado)Activator.CreateInstance(t)).IDApartado));
+                Assert.Equal(apartado is TiposApartado.REC_TipoRecurso_Listado or TiposApartado.REC_Recurso_Listado, elementos.Count(i => i.Name is "_BotonNuevo" || i.Name is "_BotonAbrir") == 2);
             }
             Assert.DoesNotContain(idV, Buscar<PGBuscador>(u.Principal, "_Lista").Configuracion.Buscar().Rows.Cast<DataRow>().Select(r => (int)r["ID"]));
         }

@@ -11,10 +11,11 @@ using PGNucleo;
 using Xunit;
 using static Pruebas.Usuario;
 using Accion = PAComun.Clases.PAEvento_RecursoModificado.TipoAccion;
+using TipoSistema = BD.REC_TipoRecurso.EnumTipoSistema;
 
 namespace Pruebas
 {
-    /// <summary>Fichas de recurso (J1) y de tipo de recurso (J2), y los avisos al servidor (J22).</summary>
+    /// <summary>Fichas de recurso y de tipo de recurso, y los avisos al servidor.</summary>
     public class PruebasFichas
     {
         /// <summary>Abre desde el apartado la ficha del elemento id (Abrir) o una nueva (Nuevo, id null).</summary>
@@ -79,15 +80,15 @@ namespace Pruebas
         };
 
         [Fact]
-        public void J1_FichaDeRecurso_MuestraLeeElCodigoYGuarda()
+        public void FichaDeRecurso_MuestraLeeElCodigoYGuarda()
         {
-            int id = NuevoRecurso(-2), idHijo = NuevoRecurso(-2), idPersona = NuevaPersona("TRA_Trabajador");
+            int id = NuevoRecurso((int)TipoSistema.TarjetaRFID), idHijo = NuevoRecurso((int)TipoSistema.TarjetaRFID), idPersona = NuevaPersona("TRA_Trabajador");
             EnBD(dc => (R(dc, id).IDPersona, R(dc, idHijo).IDRecursoPadre) = (idPersona, id));
             using (var u = new Usuario())
             {
                 var f = Ficha(u, id);
                 GestorClase info = GC(f, "_GCInfoRecurso"), conf = GC(f, "_GCConfiguracion");
-                Assert.Equal((-2, -1), ((int)info["IDTipoRecurso"].Valor, (int)info["IDTipoEstadoRecurso"].Valor));
+                Assert.Equal(((int)TipoSistema.TarjetaRFID, -1), ((int)info["IDTipoRecurso"].Valor, (int)info["IDTipoEstadoRecurso"].Valor));
                 Assert.StartsWith("Trabajador", (string)GC(f, "_GCAsignacion")["Asignado"].Valor);
                 Pulsar(f, "_Categoria2");               // "Leer código" abre FLeerTarjeta, donde el lector escribe el código
                 AlEstarInactivo(Escribir(d => d is FLeerTarjeta, " C" + id + " "));
@@ -105,9 +106,9 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J1_Nuevo_EstadoYConfiguracionDelTipo_LaLicenciaRechazaGuardar()
+        public void FichaDeRecurso_Nuevo_EstadoYConfiguracionDelTipo_LaLicenciaRechazaGuardar()
         {
-            int id = NuevoRecurso(-2), idOtro = NuevoRecurso(-2);
+            int id = NuevoRecurso((int)TipoSistema.TarjetaRFID), idOtro = NuevoRecurso((int)TipoSistema.TarjetaRFID);
             string serie = Unico("S"), serieOtro = EnBD(dc => R(dc, idOtro).NSerie);
             var textos = new List<string>();
             using (var u = new Usuario())
@@ -120,9 +121,9 @@ namespace Pruebas
                     Buscar<ComboBox>(info, "IDTipoRecurso").SelectedIndex = ((Entidad_Recurso)f.Entidad).ListaTipoRecurso.FindIndex(x => x.ID == t);
                     return string.Join(",", GC(f, "_GCConfiguracion").Configuracion.Select(c => c.Nombre));
                 };
-                Assert.Equal("CodigoRFID,CodigoImpreso,LeerCodigo", elegirTipo(-2));
-                Assert.Equal("TipoLector,,ZonaOrigen,ZonaDestino", elegirTipo(-5));
-                elegirTipo(-1);
+                Assert.Equal("CodigoRFID,CodigoImpreso,LeerCodigo", elegirTipo((int)TipoSistema.TarjetaRFID));
+                Assert.Equal("TipoLector,,ZonaOrigen,ZonaDestino", elegirTipo((int)TipoSistema.LectorZKTeco));
+                elegirTipo((int)TipoSistema.TelefonoDECT);
                 Texto(info, "NSerie").Text = serie;
                 Boton(f, "Guardar", Responder("_BotonAceptar", textos));
 
@@ -135,10 +136,10 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J1_ZonasDelLector_AmbasONingunaYDistintas_YDescargaDelTerminal()
+        public void FichaDeRecurso_ZonasDelLector_AmbasONingunaYDistintas_YDescargaDelTerminal()
         {
-            int idLector = NuevoRecurso(-5), idTerminal = NuevoRecurso(-4);
-            var zonas = new[] { "A", "B" }.Select(x => new PLA_Zona { Nombre = Unico(x), IDTipoZona = -1 }).ToArray();
+            int idLector = NuevoRecurso((int)TipoSistema.LectorZKTeco), idTerminal = NuevoRecurso((int)TipoSistema.Terminal);
+            var zonas = new[] { "A", "B" }.Select(x => new PLA_Zona { Nombre = Unico(x), IDTipoZona = (int)PLA_TipoZona.EnumTipoSistema.Puerta }).ToArray();
             var descarga = new DateTime(2024, 5, 6, 7, 8, 0);
             EnBD(dc =>
             {
@@ -168,10 +169,10 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J1_Eliminar_EnUsoNo_InstaladoYAsignadoPreguntan_ConectadosSeSueltan()
+        public void FichaDeRecurso_Eliminar_EnUsoNo_InstaladoYAsignadoPreguntan_ConectadosSeSueltan()
         {
-            int id = NuevoRecurso(-2), idHijo = NuevoRecurso(-2), idCliente = NuevaPersona("CLI_Cliente");
-            var zona = new PLA_Zona { Nombre = Unico("Z"), IDTipoZona = -1 };
+            int id = NuevoRecurso((int)TipoSistema.TarjetaRFID), idHijo = NuevoRecurso((int)TipoSistema.TarjetaRFID), idCliente = NuevaPersona("CLI_Cliente");
+            var zona = new PLA_Zona { Nombre = Unico("Z"), IDTipoZona = (int)PLA_TipoZona.EnumTipoSistema.Puerta };
             var incidencia = new REC_Incidencia { IDRecurso = id, FechaInicio = DateTime.Now };
             EnBD(dc => { dc.PLA_Zonas.InsertOnSubmit(zona); dc.REC_Incidencias.InsertOnSubmit(incidencia); return 0; });
             EnBD(dc => (R(dc, id).IDZona, R(dc, id).IDPersona, R(dc, idHijo).IDRecursoPadre) = (zona.ID, idCliente, id));
@@ -194,9 +195,9 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J22_GuardarYEliminarElRecurso_AvisanAlServidor()
+        public void GuardarYEliminarElRecurso_AvisanAlServidor()
         {
-            int id = NuevoRecurso(-4);
+            int id = NuevoRecurso((int)TipoSistema.Terminal);
             using (var u = new Usuario())
             {
                 var f = Ficha(u, id);
@@ -212,7 +213,7 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J2_FichaDeTipo_NuevoConImagenPorDefecto_EditarYEliminar()
+        public void FichaDeTipo_NuevoConImagenPorDefecto_EditarYEliminar()
         {
             string nombre = Unico("T"), png = System.IO.Path.GetTempPath() + nombre + ".png";
             using (var bmp = new Bitmap(8, 8))
@@ -242,7 +243,7 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J2_NombreUnicoEImagenObligatoria_SistemaYSoloLecturaNoSeEditan()
+        public void FichaDeTipo_NombreUnicoEImagenObligatoria_SistemaYSoloLecturaNoSeEditan()
         {
             string nombre = Unico("T");
             var textos = new List<string>();
@@ -257,7 +258,7 @@ namespace Pruebas
                 Pulsar(f, "_BotonQuitar");
                 Boton(f, "Guardar");
 
-                Assert.True(Texto(Tipo(u, -2), "Nombre").ReadOnly);
+                Assert.True(Texto(Tipo(u, (int)TipoSistema.TarjetaRFID), "Nombre").ReadOnly);
                 f = Tipo(u, soloLectura.ID);
                 Assert.True(f.SoloLectura && !f.BarraHerramientas.Items["_BotonGuardar"].Enabled && Texto(f, "Nombre").ReadOnly);
             }

@@ -7,6 +7,7 @@ using BD;
 using PGNucleo;
 using Xunit;
 using R = Modulo_GestionRecursos.Properties.Resources;
+using TipoSistema = BD.REC_TipoRecurso.EnumTipoSistema;
 
 namespace Pruebas
 {
@@ -44,7 +45,7 @@ namespace Pruebas
         // Recurso con su alta (Nuevo, hace 10 días), Activo hace 5 y Averiado hace 2.
         private static int RecursoConEstados()
         {
-            int id = Usuario.NuevoRecurso(-2);
+            int id = Usuario.NuevoRecurso((int)TipoSistema.TarjetaRFID);
             using (var dc = new BDDataContext())
             {
                 var r = dc.REC_Recursos.Single(x => x.ID == id);
@@ -115,9 +116,9 @@ namespace Pruebas
         };
 
         [Fact]
-        public void J6_HistoricoAsignacionesDelRecurso()
+        public void HistoricoAsignacionesDelRecurso()
         {
-            int idRecurso = Usuario.NuevoRecurso(-2), idPersona = Usuario.NuevaPersona("TRA_Trabajador"), idVehiculo = Usuario.NuevoVehiculo();
+            int idRecurso = Usuario.NuevoRecurso((int)TipoSistema.TarjetaRFID), idPersona = Usuario.NuevaPersona("TRA_Trabajador"), idVehiculo = Usuario.NuevoVehiculo();
             Asignacion(idRecurso, 5, idPersona);
             Asignacion(idRecurso, 3, null, idVehiculo);
             Asignacion(idRecurso, 1, null);
@@ -128,9 +129,9 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J7_CambiarEstado()
+        public void CambiarEstado()
         {
-            int idRecurso = Usuario.NuevoRecurso(-2);
+            int idRecurso = Usuario.NuevoRecurso((int)TipoSistema.TarjetaRFID);
             var ofrecidos = new List<string>();
             using (var u = new Usuario())
             {
@@ -142,7 +143,7 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J8_GestionarHistoricoEstado()
+        public void GestionarHistoricoEstado()
         {
             int idRecurso = RecursoConEstados();
             using (var u = new Usuario())
@@ -156,7 +157,7 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J7_J8_LimitesDeFechaYPrimeraEntrada()
+        public void CambioYGestionDeEstado_LimitesDeFechaYPrimeraEntrada()
         {
             int idRecurso = RecursoConEstados();
             List<string> errores = new List<string>(), avisos = new List<string>();
@@ -180,16 +181,16 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J9_HistoricoEstadoInforme()
+        public void HistoricoEstadoInforme()
         {
             List<DataRow> filas = Informe("Recursos", RecursoConEstados(), "Accion_HistoricoEstado");
             Assert.Equal(new[] { "Averiado/E2", "Activo/E1", "Nuevo/Alta" }, filas.Select(f => f["EstadoRecurso"] + "/" + f["Observaciones"]));
         }
 
         [Fact]
-        public void J10_ListadoIncidencias()
+        public void ListadoIncidencias()
         {
-            int idRecurso = Usuario.NuevoRecurso(-2), idTrabajador = Usuario.NuevaPersona("TRA_Trabajador");
+            int idRecurso = Usuario.NuevoRecurso((int)TipoSistema.TarjetaRFID), idTrabajador = Usuario.NuevaPersona("TRA_Trabajador");
             using (var dc = new BDDataContext())
             {
                 dc.REC_Incidencias.InsertOnSubmit(new REC_Incidencia { IDRecurso = idRecurso, IDTipoIncidencia = -1, FechaInicio = DateTime.Today.AddDays(-3), Observaciones = "Abierta" });
@@ -203,7 +204,7 @@ namespace Pruebas
         }
 
         [Fact]
-        public void J15_J16_RecursosEHistoricoDePersonasYVehiculos()
+        public void RecursosEHistoricoDePersonasYVehiculos()
         {
             // Apartado, papel (V: vehículo, VC: de una contrata) y sufijo de sus acciones
             foreach (var (apartado, papel, sufijo) in new[] { ("Trabajadores", "TRA_Trabajador", "Trabajador"), ("Clientes", "CLI_Cliente", "Cliente"),
@@ -211,7 +212,7 @@ namespace Pruebas
             {
                 bool vehiculo = papel.StartsWith("V");
                 int id = !vehiculo ? Usuario.NuevaPersona(papel) : Usuario.NuevoVehiculo(papel == "VC");
-                int antiguo = Usuario.NuevoRecurso(-2), actual = Usuario.NuevoRecurso(-2);
+                int antiguo = Usuario.NuevoRecurso((int)TipoSistema.TarjetaRFID), actual = Usuario.NuevoRecurso((int)TipoSistema.TarjetaRFID);
                 // Tuvo uno (liberado hace 2 días) y tiene otro
                 foreach (var (r, dias) in new[] { (antiguo, 4), (actual, 1) })
                     Asignacion(r, dias, vehiculo ? null : (int?)id, vehiculo ? (int?)id : null);

@@ -6,13 +6,14 @@ using BD;
 using PGNucleo;
 using PGNucleo.Clases.Areas.PGBuscador;
 using Xunit;
+using TipoSistema = BD.REC_TipoRecurso.EnumTipoSistema;
 
 namespace Pruebas
 {
-    /// <summary>Filtros del modelo de búsqueda (PGConfigBuscador.Buscar) sobre MariaDB y la licencia.</summary>
+    /// <summary>Filtros del modelo de búsqueda (PGConfigBuscador.Buscar) sobre MariaDB.</summary>
     public class PruebasNucleo
     {
-        private readonly string _M = "PN" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        private readonly string _Marca = "PN" + Guid.NewGuid().ToString("N").Substring(0, 8);
         private int _IDTipoA, _IDTipoB;
 
         private const string Vista = @"SELECT r.ID, r.NSerie, r.IDTipoRecurso, tr.AsignableATrabajador, z.Nombre AS Zona, h.Fecha
@@ -25,9 +26,9 @@ namespace Pruebas
         {
             using (var dc = new BDDataContext())
             {
-                var tipoA = new REC_TipoRecurso { Nombre = _M + "A", Referencia = _M + "A", AsignableATrabajador = true };
-                var tipoB = new REC_TipoRecurso { Nombre = _M + "B", Referencia = _M + "B" };
-                var zona = new PLA_Zona { Nombre = _M + "Z", IDTipoZona = -1 };
+                var tipoA = new REC_TipoRecurso { Nombre = _Marca + "A", Referencia = _Marca + "A", AsignableATrabajador = true };
+                var tipoB = new REC_TipoRecurso { Nombre = _Marca + "B", Referencia = _Marca + "B" };
+                var zona = new PLA_Zona { Nombre = _Marca + "Z", IDTipoZona = (int)PLA_TipoZona.EnumTipoSistema.Puerta };
                 Recurso(dc, tipoA, "-uno", zona, new DateTime(2001, 3, 1, 23, 30, 0));
                 Recurso(dc, tipoA, "-dos", null, new DateTime(2001, 3, 2));
                 Recurso(dc, tipoB, "-uno2", null, new DateTime(2001, 3, 3, 12, 0, 0));
@@ -39,7 +40,7 @@ namespace Pruebas
 
         private void Recurso(BDDataContext dc, REC_TipoRecurso tipo, string serie, PLA_Zona zona, DateTime fecha)
         {
-            var r = new REC_Recurso { REC_TipoRecurso = tipo, IDTipoEstadoRecurso = -1, NSerie = _M + serie, PLA_Zona = zona };
+            var r = new REC_Recurso { REC_TipoRecurso = tipo, IDTipoEstadoRecurso = -1, NSerie = _Marca + serie, PLA_Zona = zona };
             r.REC_HistoricoEstadoRecursos.Add(new REC_HistoricoEstadoRecurso { IDTipoEstadoRecurso = -1, Fecha = fecha });
             dc.REC_Recursos.InsertOnSubmit(r);
         }
@@ -47,10 +48,10 @@ namespace Pruebas
         /// <summary>Series (sin la marca) que devuelve el buscador con los campos dados más el de la marca.</summary>
         private string Series(PGConfigBuscador buscador, params PGCampoBusqueda[] campos)
         {
-            buscador.CamposBusqueda = new List<PGCampoBusqueda> { new PGCampoBusqueda_Cadena("NSerie", "Serie", _M) };
+            buscador.CamposBusqueda = new List<PGCampoBusqueda> { new PGCampoBusqueda_Cadena("NSerie", "Serie", _Marca) };
             buscador.CamposBusqueda.AddRange(campos);
             DataTable tabla = buscador.Buscar();
-            return string.Join(" ", tabla.Rows.Cast<DataRow>().Select(f => ((string)f["NSerie"]).Substring(_M.Length)));
+            return string.Join(" ", tabla.Rows.Cast<DataRow>().Select(f => ((string)f["NSerie"]).Substring(_Marca.Length)));
         }
 
         [Fact]
@@ -70,7 +71,7 @@ namespace Pruebas
             // Comprobación de valor sobre una columna 0/1 (como "Finalizada" de las incidencias)
             Assert.Equal("-uno2", Series(sql, new PGCampoBusqueda_SiNo("AsignableATrabajador", "", false, default, true)));
             var tipo = new PGCampoBusqueda_ComboBox("IDTipoRecurso", "", typeof(REC_TipoRecurso), "ID", "Nombre");
-            Assert.Contains(new KeyValuePair<object, string>(_IDTipoB, _M + "B"), tipo.LeerOpciones());
+            Assert.Contains(new KeyValuePair<object, string>(_IDTipoB, _Marca + "B"), tipo.LeerOpciones());
             tipo.Valor = _IDTipoB;
             Assert.Equal("-uno2", Series(sql, tipo));
             var fechas = new PGCampoBusqueda_RangoFecha("Fecha", "") { Desde = new DateTime(2001, 3, 1), Hasta = new DateTime(2001, 3, 2) };

@@ -7,11 +7,12 @@ using PAComun.Clases.Recursos;
 using PAComun.ConfiguracionRecursosXML;
 using PAComun.ConfiguracionRecursosXML.UCR;
 using Xunit;
+using TipoSistema = BD.REC_TipoRecurso.EnumTipoSistema;
 
 namespace Pruebas
 {
     /// <summary>
-    /// PAComun: asignación, creación, licencia, configuración XML y validación de recursos
+    /// PAComun: asignación, creación, configuración XML y validación de recursos
     /// </summary>
     public class PruebasPAComun
     {
@@ -26,7 +27,7 @@ namespace Pruebas
             using (BDDataContext dc = new BDDataContext())
             {
                 REC_Recurso recurso = CreacionRecursos.CrearRecursoTarjeta(Codigo());
-                recurso.REC_TipoRecurso = Tipo(dc, -2);
+                recurso.REC_TipoRecurso = Tipo(dc, (int)TipoSistema.TarjetaRFID);
                 PAC_Persona persona = new PAC_Persona { Nombre = "Eva", Apellidos = "Gil", TRA_Trabajador = new TRA_Trabajador() };
                 VIS_Vehiculo vehiculo = new VIS_Vehiculo { Matricula = Codigo().Substring(0, 10) };
                 dc.PAC_Personas.InsertOnSubmit(persona);
@@ -60,12 +61,12 @@ namespace Pruebas
         {
             var creadores = new Dictionary<int, Func<string, REC_TipoRecurso, REC_Recurso>>
             {
-                [-2] = (c, t) => CreacionRecursos.CrearRecursoTarjeta(c),
-                [-78] = (c, t) => CreacionRecursos.CrearRecursoTarjetaMiFare(c),
-                [-31] = (c, t) => CreacionRecursos.CrearTagVehiculo(c),
-                [-3] = (c, t) => CreacionRecursos.CrearRecursoUCR(c, TipoModeloUCR.UCR2003),
-                [-1] = (c, t) => CreacionRecursos.CrearRecursoDECT(c),
-                [-100] = CreacionRecursos.CrearTagLocalizacion,
+                [(int)TipoSistema.TarjetaRFID] = (c, t) => CreacionRecursos.CrearRecursoTarjeta(c),
+                [(int)TipoSistema.TarjetaMiFare] = (c, t) => CreacionRecursos.CrearRecursoTarjetaMiFare(c),
+                [(int)TipoSistema.TagVehiculo] = (c, t) => CreacionRecursos.CrearTagVehiculo(c),
+                [(int)TipoSistema.UCR] = (c, t) => CreacionRecursos.CrearRecursoUCR(c, TipoModeloUCR.UCR2003),
+                [(int)TipoSistema.TelefonoDECT] = (c, t) => CreacionRecursos.CrearRecursoDECT(c),
+                [(int)TipoSistema.TagLocalizacion] = CreacionRecursos.CrearTagLocalizacion,
             };
             var creados = new List<(REC_Recurso Recurso, string Codigo)>();
             using (BDDataContext dc = new BDDataContext())
@@ -109,9 +110,9 @@ namespace Pruebas
         {
             using (BDDataContext dc = new BDDataContext())
             {
-                REC_Recurso lector = new REC_Recurso { REC_TipoRecurso = Tipo(dc, -5) };
-                REC_Recurso terminal = new REC_Recurso { REC_TipoRecurso = Tipo(dc, -4) };
-                REC_Recurso tarjeta = new REC_Recurso { REC_TipoRecurso = Tipo(dc, -2) };
+                REC_Recurso lector = new REC_Recurso { REC_TipoRecurso = Tipo(dc, (int)TipoSistema.LectorZKTeco) };
+                REC_Recurso terminal = new REC_Recurso { REC_TipoRecurso = Tipo(dc, (int)TipoSistema.Terminal) };
+                REC_Recurso tarjeta = new REC_Recurso { REC_TipoRecurso = Tipo(dc, (int)TipoSistema.TarjetaRFID) };
 
                 ValidacionRecurso.ValidarConfiguracion(dc, lector, null, false, terminal);
                 Exception ex = Assert.Throws<Exception>(() => ValidacionRecurso.ValidarConfiguracion(dc, lector, null, false, tarjeta));
